@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+
+namespace VelveFen.Cipher.Commands.Forms.Intellisense
+{
+    /// <summary>
+    /// Helper that sets an extended style on a ListView through a raw window message.
+    /// </summary>
+    public class TransparentBackground
+    {
+        const Int32 WS_EX_COMPOSITED            = 0x20000000;
+        const Int32 LVM_SETEXTENDEDLISTVIEWSTYLE = 0x1000;
+        const Int32 LVM_SETEXTENDEDLISTVIEWSTYLE_EX = 0x1036;
+
+        [DllImport("user32.dll")]
+        static extern int SendMessage(IntPtr hWnd, uint Msg, int wParam, int lParam);
+
+        public static void ListViewSetGradient(System.Windows.Forms.ListView lv)
+        {
+            // Reading lv.Handle creates the native control if it does not exist yet. The same flag
+            // is passed as the mask and as the value.
+            SendMessage(lv.Handle, LVM_SETEXTENDEDLISTVIEWSTYLE_EX, (WS_EX_COMPOSITED), (WS_EX_COMPOSITED));
+        }
+        
+    }
+}

@@ -1,0 +1,16 @@
+namespace VelveFen.Cipher.Core.Commands
+{
+    /// <summary>
+    /// Base class of all commands.
+    /// </summary>
+    public class CommandBase
+    {
+        /// <summary>
+        /// Protected so that only derived command classes can create an instance.
+        /// </summary>
+        protected CommandBase() {}
+
+        public void RequireLogin(bool isLoggedIn)
+        {}
+    }
+}
