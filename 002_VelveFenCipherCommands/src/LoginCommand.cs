@@ -2,6 +2,7 @@ namespace VelveFen.Cipher.Commands {
 	using System.Windows.Forms;
 	using VelveFen.Cipher.Core;
 	using VelveFen.Cipher.Core.Commands;
+	using VelveFen.Cipher.Core.Services;
 
 	/// <summary>
 	/// Login to TermShareCommandCenter
@@ -19,8 +20,12 @@ namespace VelveFen.Cipher.Commands {
         /// </summary>
         /// <returns>True.</returns>
 		public override bool Execute() {
-			// Only creates the service manager, and the result is always true.
-			CoreClassFactory.CreateServiceManager();
+			IEltarioServiceManager manager = CoreClassFactory.CreateServiceManager();
+			EltarioServiceProvider provider = manager.ServiceFactory.ConnectWithModalWizard( new VelveFen.Cipher.Core.Forms.EltarioLoginWizard() );
+			if( provider != null ) {
+				manager.ServiceProvider = provider;
+				manager.UserName = provider.SessionInfo.UserName;
+			}
             return true;
 		}
 

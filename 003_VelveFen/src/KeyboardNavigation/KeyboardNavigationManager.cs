@@ -258,7 +258,10 @@ namespace KeyboardNavigation
             }
             // The original key combination is passed along to acquire the selected text.
             string text = windowMgr.AquireSelectedText (mapper.Key, mapper.Shift, mapper.Ctrl, mapper.Alt);
-            command.Execute (text);
+            // A non-empty result replaces the selection; "" and null leave the text as it is.
+            string result = command.Execute (text);
+            if (!string.IsNullOrEmpty (result))
+                windowMgr.ReplaceSelectedText (result);
         }
 
         #endregion
