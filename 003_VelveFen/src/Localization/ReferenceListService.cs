@@ -274,7 +274,7 @@ namespace Localization
         /// <summary>Resets the cache.</summary>
         /// <param name="sender">The object sending the notification.</param>
         /// <param name="e">The event data.</param>
-        internal override void OnNewSessionCreated(object sender, LanguageChangeInfo e)
+        internal override void OnLanguageChanged(object sender, LanguageChangeInfo e)
         {
             // When the session is updated, clear out our cache
             ResetCache();

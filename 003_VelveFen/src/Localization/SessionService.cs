@@ -701,12 +701,10 @@ namespace Localization
             UpdatesStruct result = new UpdatesStruct();
             result.codepageID = codePageID;
             result.session = this.SessionId;
-            // These lists already hold Length null slots before the loop adds to them. With two
-            // pairs, ids ends up with four entries: two nulls, then the two IDs.
-            result.ids = new ArrayList(new object[changedPairs.Length]);
-            result.target = new ArrayList(new object[changedPairs.Length]);
-            result.genderID = new ArrayList(new object[changedPairs.Length]);
-            result.clue = new ArrayList(new object[changedPairs.Length]);
+            result.ids = new ArrayList(changedPairs.Length);
+            result.target = new ArrayList(changedPairs.Length);
+            result.genderID = new ArrayList(changedPairs.Length);
+            result.clue = new ArrayList(changedPairs.Length);
 
             for (int i = 0; i < changedPairs.Length; i++)
             {

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using CommandLayer;
+using CommandMapping;
 using FileLogging;
 using KeyboardNavigation;
 using VelveFen.Cipher.Core.Commands;

@@ -11,6 +11,11 @@ namespace VelveFen.Cipher.Core.Commands
         protected CommandBase() {}
 
         public void RequireLogin(bool isLoggedIn)
-        {}
+        {
+            if (!isLoggedIn)
+            {
+                throw new LoginException("You must log in to VelveFen before using this command.");
+            }
+        }
     }
 }

@@ -307,9 +307,10 @@ namespace VelveFen.Cipher.Core.Controls
 		/// </summary>
 		private CreateParams GetTrackingToolTipWindowCreateParams( IntPtr parentWindow )
 		{
-			// Built once for the constructor; only class name, parent and class style are set.
+			// Built once for the constructor; only class name, caption, parent and class style are set.
 			CreateParams result = new CreateParams();
 			result.ClassName = ToolTipNative.ToolTipNative.ToolTipWindowClassName;
+			result.Caption = "";
 			result.Parent = parentWindow;
 			result.ClassStyle = unchecked( (int)0x80000003 );
 
