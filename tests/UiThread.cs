@@ -1,0 +1,66 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace VelveFen.Tests
+{
+    /// <summary>
+    /// One UI thread for every test: the program's windows, timers and the keyboard hook stand-in live on the
+    /// thread that made them, while xunit runs tests on whatever thread it likes.
+    /// </summary>
+    static class UiThread
+    {
+        static Form host;
+
+        static UiThread()
+        {
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread thread = new Thread(() =>
+            {
+                host = new Form();
+                IntPtr handle = host.Handle;
+                ready.Set();
+                Application.Run();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+        }
+
+        public static T Run<T>(Func<T> work)
+        {
+            T result = default(T);
+            Exception error = null;
+            host.Invoke((MethodInvoker)delegate
+            {
+                try { result = work(); }
+                catch (Exception e) { error = e; }
+            });
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+            return result;
+        }
+
+        public static void Run(Action work)
+        {
+            Run(() => { work(); return 0; });
+        }
+
+        /// <summary>
+        /// On the UI thread: handles messages until the condition holds or the time is up.
+        /// </summary>
+        public static bool PumpUntil(Func<bool> condition, int milliseconds = 5000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return condition();
+        }
+    }
+}
