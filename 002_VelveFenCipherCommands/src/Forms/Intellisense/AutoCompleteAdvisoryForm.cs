@@ -248,13 +248,14 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         }
 
         /// <summary>
-        /// A close that did not come from the finished fade turns into a fade-out. Close is not
-        /// cancelled here, so it still proceeds.
+        /// A close that did not come from the finished fade is cancelled and turns into a fade-out,
+        /// which closes the form at its end.
         /// </summary>
         private void AutoCompleteAdvisoryForm_Closing(object sender, CancelEventArgs e)
         {
             if (!this.closeMe)
             {
+                e.Cancel = true;
                 this.beginFadeOut();
             }
         }

@@ -127,6 +127,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 		/// </summary>
 		private void AdvisoryForm_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
 			if (!isClosing) {
+				e.Cancel = true;
 				this.beginFadeOut();
 			}
 		}

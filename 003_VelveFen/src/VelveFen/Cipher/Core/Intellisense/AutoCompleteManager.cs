@@ -1028,6 +1028,10 @@ namespace VelveFen.Cipher.Core.Intellisense
 
                         }
                     }
+                    // Filters the new candidates against the latest typed fragment, which raises
+                    // AutoCompleteShow.
+                    string fragment = s_last_word.Substring(s_last_word.LastIndexOf(' ') + 1);
+                    this.webServiceStream_WordCompletionDone_2(fragment, s_last_word, "", s_filter, -1, 5, fragment.Length + 1, 0);
 
 
                 }
