@@ -113,7 +113,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			{
 				// Column 0 holds the user id text rather than a name. The state sits in column 2,
 				// where isActive reads it.
-				string[] sa = new string[] { ((int)a.ids[i]).ToString(), a.group_ids.ToString(), ((string)a.states[i]) };
+				string[] sa = new string[] { ((int)a.ids[i]).ToString(), a.group_ids[i].ToString(), ((string)a.states[i]) };
 				ListViewItem item = new ListViewItem(sa, -1);
 				if (sa[2] != "Y")
 					item.SubItems[0].Font = new Font(base.Font, FontStyle.Strikeout);

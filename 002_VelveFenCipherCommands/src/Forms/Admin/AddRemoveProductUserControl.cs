@@ -1,0 +1,38 @@
+using System;
+using System.Drawing;
+using System.Collections;
+using System.Windows.Forms;
+using VelveFen.Structures;
+
+namespace VelveFen.Cipher.Commands.Forms
+{
+	/// <summary>
+	/// Lists the users of the organization held by the ProductUserListForm parent. Rows hold name,
+	/// user id and state as sub-items 0 to 2. The list offers no actions.
+	/// </summary>
+	public class AddRemoveProductUserControl : AddRemoveInactivateControl
+	{
+		protected override ListViewItem[] populate()
+		{
+			int orgId = ((ProductUserListForm)ParentForm).OrgId;
+			OrgUserList a = m_webservice.get_org_users(m_service_manager.ServiceProvider.SessionInfo.SessionID, orgId);
+			ArrayList b = new ArrayList();
+			for (int i = 0; i < a.ids.Count; i++)
+			{
+				string[] sa = new string[] { (string)a.names[i], Convert.ToInt32(a.user_ids[i]).ToString(), (string)a.states[i] };
+				ListViewItem item = new ListViewItem(sa, -1);
+				if (sa[2] != "Y")
+					item.SubItems[0].Font = new Font(base.Font, FontStyle.Strikeout);
+				if (show_inactive || sa[2] == "Y")
+					b.Add(item);
+			}
+			return (ListViewItem[])b.ToArray(typeof(ListViewItem));
+		}
+
+		protected override void contextMenu1_Popup(object sender, System.EventArgs e)
+		{
+			foreach (MenuItem m in new MenuItem[] { mnuAddItem, mnuRemoveItem, mnuDivider, mnuActivate, mnuDeactivate, mnuViewLog, mnuET, mnuAM })
+				m.Visible = false;
+		}
+	}
+}
