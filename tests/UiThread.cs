@@ -16,11 +16,13 @@ namespace VelveFen.Tests
 
         static UiThread()
         {
+            // The thread must not touch this class's static fields while this constructor runs.
             ManualResetEvent ready = new ManualResetEvent(false);
+            Form form = null;
             Thread thread = new Thread(() =>
             {
-                host = new Form();
-                IntPtr handle = host.Handle;
+                form = new Form();
+                IntPtr handle = form.Handle;
                 ready.Set();
                 Application.Run();
             });
@@ -28,6 +30,7 @@ namespace VelveFen.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             ready.WaitOne();
+            host = form;
         }
 
         public static T Run<T>(Func<T> work)
