@@ -1,11 +1,12 @@
 using VelveFen.Cipher.Core;
 using VelveFen.Cipher.Core.Commands;
+using VelveFen.Cipher.Core.Forms;
 using VelveFen.Cipher.Core.Services;
 
 namespace VelveFen.Cipher.Commands
 {
 	/// <summary>
-	/// An <see cref="ICommand"/> that configures settings.
+	/// An <see cref="ICommand"/> that configures the session settings.
 	/// </summary>
 	public class ConfigureSettingsCommand: NonTextCommandBase
 	{
@@ -17,7 +18,7 @@ namespace VelveFen.Cipher.Commands
 		}
 
 		/// <summary>
-		/// Requests the UI controller service.
+		/// Shows the session settings form.
 		/// </summary>
 		public override bool Execute()
 		{
@@ -27,9 +28,13 @@ namespace VelveFen.Cipher.Commands
 			this.RequireLogin(serviceManager.HasSession);
 
 			EltarioServiceProvider serviceProvider = serviceManager.ServiceProvider;
-			
-			// The returned service is not used; only the request itself is made.
-			serviceProvider.GetService(typeof(IUIControllerService));
+			IUIControllerService uicService = serviceProvider.GetService(typeof(IUIControllerService)) as IUIControllerService;
+
+			// OK on the form sends the changed settings to the server.
+			using (SessionSettingsForm form = new SessionSettingsForm())
+			{
+				uicService.ConfigureSessionWithModalUI(form);
+			}
 
 			// Always reports success once login has passed.
 			return true;

@@ -23,9 +23,14 @@ namespace VelveFen.Cipher.Commands {
         /// Indicates of the name value pairs should be displayed
         /// </returns>
 		public override bool Execute() {
-			// Only the session check runs here, and no file is read. The result is always true.
+			// The pairs are shown for editing; OK sends the changed ones to the server.
 			IEltarioServiceManager serviceManager = CoreClassFactory.CreateServiceManager();
 			base.RequireLogin(serviceManager.HasSession);
+			IUIControllerService uicService =
+				serviceManager.ServiceProvider.GetService(typeof(IUIControllerService)) as IUIControllerService;
+			using (TranslationPairsForm form = new TranslationPairsForm()) {
+				uicService.EditTranslationPairsWithModalUI(form);
+			}
             return true;
 		}
 	}

@@ -38,7 +38,11 @@ namespace VelveFen.Cipher.Commands {
 			IUIControllerService uicService =
 				serviceProvider.GetService(typeof(IUIControllerService)) as IUIControllerService;
 
-			string replace = (string) "";
+			string replace;
+			using (I18NRecordForm recordForm = new I18NRecordForm())
+			using (I18NTemplateForm templateForm = new I18NTemplateForm()) {
+				replace = uicService.InternationalizeWithModalUI(selectedText, recordForm, templateForm);
+			}
 			// Check to see if we have a response
 			bool hasReplace = (replace != null && replace.Length > 0);
 			bool isDiff = (replace != selectedText);
