@@ -139,6 +139,8 @@ namespace VelveFen.Cipher.Core.Forms
 			// SessionSettingsForm
 			// 
 			this.ClientSize = new Size( 412, 330 );
+			this.btnOk.Location = new Point( 248, 300 );
+			this.btnCancel.Location = new Point( 328, 300 );
 			this.Name = "SessionSettingsForm";
 			this.Text = "Session Settings";
 			this.ResumeLayout( false );
