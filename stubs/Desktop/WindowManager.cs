@@ -19,11 +19,18 @@ namespace VelveFen.Cipher.Core.Win32
             get { return form == null ? "" : form.Text; }
         }
 
+        /// <summary>
+        /// Activates the window and gives the keyboard back to its focused text box, as Windows does when a
+        /// window comes to the front.
+        /// </summary>
         public bool Focus()
         {
             if (form == null)
                 return false;
             form.Activate();
+            TextBoxBase box = FocusedTextBox();
+            if (box != null)
+                box.Focus();
             return true;
         }
 
