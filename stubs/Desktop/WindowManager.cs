@@ -20,8 +20,8 @@ namespace VelveFen.Cipher.Core.Win32
         }
 
         /// <summary>
-        /// Activates the window and gives the keyboard back to its focused text box, as Windows does when a
-        /// window comes to the front.
+        /// Activates the window and gives the keyboard back to its focused text box with its selection, as
+        /// Windows does when a window comes to the front.
         /// </summary>
         public bool Focus()
         {
@@ -30,7 +30,11 @@ namespace VelveFen.Cipher.Core.Win32
             form.Activate();
             TextBoxBase box = FocusedTextBox();
             if (box != null)
+            {
+                int start = box.SelectionStart, length = box.SelectionLength;
                 box.Focus();
+                box.Select(start, length);
+            }
             return true;
         }
 
