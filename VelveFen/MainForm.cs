@@ -17,6 +17,7 @@ namespace VelveFen
 			exitMenuItem.Click += delegate { Close(); };
 			fileMenuItem.MenuItems.Add( exitMenuItem );
 			mainMenu.MenuItems.Add( fileMenuItem );
+			mainMenu.MenuItems.Add( new AdministrationMenu() );
 			Menu = mainMenu;
 			Text = "VelveFen";
 			ClientSize = new System.Drawing.Size( 320, 60 );

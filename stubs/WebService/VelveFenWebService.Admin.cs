@@ -221,6 +221,9 @@ namespace VelveFen.Cipher.Core.WebService
 			Do(session, s => Assocs.FindAll(a => a.Org == orgID && a.Product == productID && a.Domain == domainID).ForEach(a => a.Active = YN(active)));
 		}
 
+		/// <summary>Adds a product to the ones every session lists.</summary>
+		public void add_product(int session, string name, string version, string platform) => Do(session, s => Data["product"].Add(new[] { (++LastId).ToString(), name, version, platform }));
+
 		public void update_domain(int session, int domainID, string name, string description) => Do(session, s => Domains.FindAll(d => d.Id == domainID).ForEach(d => d.Name = name));
 
 		#endregion
