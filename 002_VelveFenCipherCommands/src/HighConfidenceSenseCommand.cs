@@ -6,7 +6,7 @@ namespace VelveFen.Cipher.Commands {
     using VelveFen.Cipher.Core.Forms;
     using VelveFen.Cipher.Core.Services;
     using VelveFen.Structures;
-    using VelveFen.Structures.Equations;
+    using VelveFen.Equations;
 
     ///<summary>
     /// Class to execute high confidence commands.

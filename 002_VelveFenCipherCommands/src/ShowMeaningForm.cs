@@ -6,6 +6,7 @@ namespace VelveFen.Cipher.Commands {
     using VelveFen.Cipher.Core.AbstractForms;
     using VelveFen.Cipher.Core;
 	using VelveFen.Cipher.Commands.Forms;
+	using VelveFen.Cipher.Core.Forms;
 
     /// <summary>
     /// Tool window that shows one meaning. It closes on Escape or as soon as it loses focus.

@@ -6,7 +6,7 @@ using VelveFen.Cipher.Core.Controls;
 using System.Windows.Forms;
 using VelveFen.Cipher.Commands.Forms;
 
-namespace Aurora
+namespace VelveFen.Cipher.Core.Forms
 {
 	/// <summary>
 	/// This control applies to Leverage only.
@@ -199,8 +199,8 @@ namespace Aurora
 		{
 			// Binding a non-empty array selects its first item. An empty array leaves SelectedItem
 			// null, and the second list keeps its old contents.
-			this.lstParsedPhrases.DataSource = parsedPhrases;
 			this.lstParsedPhrases.DisplayMember = "SourceText";
+			this.lstParsedPhrases.DataSource = parsedPhrases;
 			ParsedPhraseInfo info = (ParsedPhraseInfo) this.lstParsedPhrases.SelectedItem;
 			if ( info != null )
 			{
@@ -215,8 +215,8 @@ namespace Aurora
 			// Clearing first drops the previous phrase's list and selection before the new list is
 			// bound.
 			this.lstLeveragablePhrases.DataSource = null;
-			this.lstLeveragablePhrases.DataSource = item.LeveragablePhrases;
 			this.lstLeveragablePhrases.DisplayMember = "PhraseText";
+			this.lstLeveragablePhrases.DataSource = item.LeveragablePhrases;
 			// A negative index means no stored choice, so the default selection is kept.
 			if ( item.SelectedLeveragablePhraseIndex >= 0 )
 			{

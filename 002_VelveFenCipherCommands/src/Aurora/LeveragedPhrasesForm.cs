@@ -8,7 +8,7 @@ using VelveFen.Cipher.Commands.Forms;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Aurora
+namespace VelveFen.Cipher.Core.Forms
 {
     /// <summary>
     /// This form applies to Leverage only.

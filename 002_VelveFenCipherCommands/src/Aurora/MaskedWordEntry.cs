@@ -1,4 +1,4 @@
-namespace Aurora
+namespace VelveFen.Cipher.Core.Forms
 {
     /// <summary>
     /// Holds one masked word. It is fixed at construction and may be null.

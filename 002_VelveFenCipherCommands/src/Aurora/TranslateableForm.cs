@@ -10,7 +10,7 @@ using VelveFen.Cipher.Core.Diagnostics;
 using VelveFen.Cipher.Core.Resources;
 using VelveFen.Cipher.Core.Win32;
 
-namespace Aurora
+namespace VelveFen.Cipher.Core.Forms
 {
 	/// <summary>
 	/// Provides a base class for WinForm classes where all of its controls can be
@@ -25,7 +25,7 @@ namespace Aurora
 	/// through the <see cref="ServiceProvider"/> property.
 	/// </para>
 	/// </remarks>
-	internal class TranslateableForm : Form, IServicableForm
+	public class TranslateableForm : Form, IServicableForm
 	{
 		private EltarioTextManager m_TextManager;
 		private EltarioServiceProvider m_EltarioServiceProvider;

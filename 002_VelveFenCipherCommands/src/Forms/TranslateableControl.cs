@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
-using Aurora;
+using VelveFen.Cipher.Core.Forms;
 using VelveFen.Cipher.Core;
 using VelveFen.Cipher.Core.Diagnostics;
 using VelveFen.Cipher.Core.Resources;
