@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using VelveFen.Cipher.Commands;
+using VelveFen.Cipher.Commands.Forms.Intellisense;
 using VelveFen.Cipher.Core;
 using VelveFen.Cipher.Core.Commands;
 using VelveFen.Cipher.Core.Diagnostics;
@@ -39,8 +40,13 @@ namespace VelveFen
 				MessageBox.Show( e.Exception.Message, "VelveFen", MessageBoxButtons.OK, MessageBoxIcon.Warning );
 			};
 
+			// Autocomplete and term proof follow the typing once a session exists.
+			IntellisenseManager intellisense = CoreClassFactory.CreateServiceManager().HasSession ? new IntellisenseManager() : null;
+
 			Application.Run( main );
 
+			if( intellisense != null )
+				intellisense.Dispose();
 			nav.Dispose();
 			CoreClassFactory.DestroyServiceManager();
 			log.Dispose();
