@@ -29,6 +29,9 @@ namespace VelveFen
 				ManageProductKeyForm f = new ManageProductKeyForm( Manager.ServiceProvider.SessionInfo.WebService );
 				f.ProductId = Session.productID;
 				f.SessionId = Session.session;
+				foreach( ProductInfo product in ((IReferenceListService)Manager.ServiceProvider.GetService( typeof( IReferenceListService ) )).GetProducts() )
+					if( product.ID == f.ProductId )
+						f.OurProductName = product.Name;
 				return f;
 			} );
 			MenuItems.Add( "Add &Product...", delegate
@@ -62,7 +65,10 @@ namespace VelveFen
 			MenuItems.Add( text, delegate
 			{
 				using( Form f = open() )
+				{
+					f.StartPosition = FormStartPosition.CenterScreen;
 					f.ShowDialog();
+				}
 			} );
 		}
 	}

@@ -251,13 +251,13 @@ namespace VelveFen.Tests
                     {
                         ProductDomainForm p => $"{p.CurrentProdId}/{p.OrgId}: " + string.Join(",", Find<ComboBox>(p).Items.Cast<object>()),
                         ProductUserListForm u => $"{u.ProductId}/{u.OrgId}",
-                        ManageProductKeyForm k => $"{k.ProductId}",
+                        ManageProductKeyForm k => $"{k.ProductId} {k.OurProductName}",
                         AddProductForm a => a.ProdName = "Fen Atlas",
                         _ => f.GetType().Name
                     }));
                     item.PerformClick();
                 }
-                Assert.Equal(new[] { "OrgListForm", "1/1: VelveFen Cipher,VelveFen Reader", "1/1", "1", "Fen Atlas", "KeywordManageForm",
+                Assert.Equal(new[] { "OrgListForm", "1/1: VelveFen Cipher,VelveFen Reader", "1/1", "1 VelveFen Cipher", "Fen Atlas", "KeywordManageForm",
                     "AssociationForm", "ResetPassword", "1/1: VelveFen Cipher,VelveFen Reader,Fen Atlas" }, opened);
             });
         }
