@@ -160,12 +160,16 @@ namespace VelveFen.Tests
                 });
                 Assert.Equal(template.ID, picked.SelectedTemplate.ID);
 
-                Assert.Equal("the rive", Answered(() => new LeveragedPhrasesForm(), f => ui.PredictEltarioWithModalLeveragePhraseUI("the river bank", f), f =>
+                // the server's pairs may have been edited by another test: compare with the target offered
+                string chosen = null;
+                string leveraged = Answered(() => new LeveragedPhrasesForm(), f => ui.PredictEltarioWithModalLeveragePhraseUI("the river bank", f), f =>
                 {
                     ListBox targets = Find<ListBox>(f, "lstLeveragablePhrases");
                     targets.SelectedIndex = targets.Items.Count - 1;
+                    chosen = targets.Text;
                     f.AcceptButton.PerformClick();
-                }));
+                });
+                Assert.Equal("the " + chosen, leveraged);
             }
             finally
             {
