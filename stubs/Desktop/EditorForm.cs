@@ -9,6 +9,7 @@ namespace VelveFen.ManagedHooks
         public EditorForm()
         {
             Text = "Editor";
+            StartPosition = FormStartPosition.CenterScreen;
             Editor = new TextBox();
             Editor.Multiline = true;
             Editor.Dock = DockStyle.Fill;

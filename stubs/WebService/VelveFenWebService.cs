@@ -58,6 +58,7 @@ namespace VelveFen.Cipher.Core.WebService
 		static readonly Dictionary<int, int> CodePages = new Dictionary<int, int>();
 		static int LastSession = 100, LastId = 1000;	// new records get ids above the data file's
 		const char MaskChar = '\u02D8';	// EltarioCharacters.MaskChar: a mask word holding it keeps its word plain
+		const char Separator = '\u3000';	// the space between two Eltario forms, itself Eltario (above U+00FF)
 		const string EltarioToken = @"[\w\u2080-\u2089]+";	// a word, or an Eltario form with its sense number in subscript digits
 		static readonly string[] MarkNames = { "no", "low", "normal", "high" };
 
@@ -385,7 +386,7 @@ namespace VelveFen.Cipher.Core.WebService
 
 		/// <summary>The plain word of an Eltario form (its sense number dropped); anything else unchanged.</summary>
 		static string Plain(string token) => Plains.TryGetValue(Stem(token), out string word) ? word : token;
-		static string Undo(string text) => Regex.Replace(text, EltarioToken, m => Plain(m.Value));
+		static string Undo(string text) => Regex.Replace(text, EltarioToken, m => Plain(m.Value)).Replace(Separator, ' ');
 
 		/// <summary>The meaning an Eltario form stands for: its sense number, or the word's first sense; 0 for none.</summary>
 		static int SenseOf(string token)
@@ -402,18 +403,17 @@ namespace VelveFen.Cipher.Core.WebService
 		static int Rank(Session s, Meaning m) => Array.IndexOf(MarkNames, m.UserMarks.TryGetValue(s.Login, out string mark) ? mark : m.Mark ?? "normal");
 
 		/// <summary>A word's Eltario form for its most trusted sense (numbered unless it is the first sense). Words without a
-		/// form, or whose senses all have no confidence, stay as they are; plain unknown words are kept as the session's keywords.</summary>
+		/// form, or whose senses all have no confidence, stay as they are; plain words not on the stop list are kept as the
+		/// session's keywords.</summary>
 		static string Form(Session s, string word)
 		{
-			if (!Forms.TryGetValue(word, out string form))
+			if (word.Length >= 3 && word.All(c => c < 256 && char.IsLetter(c)) && !StopList.Contains(word.ToLowerInvariant()))
 			{
-				if (word.Length >= 3 && word.All(c => c < 256 && char.IsLetter(c)) && !StopList.Contains(word.ToLowerInvariant()))
-				{
-					Count(Scope("s" + s.Id), word.ToLowerInvariant(), 1);
-					Count(Scope("u" + s.Id), word.ToLowerInvariant(), 1);	// not yet synchronized
-				}
-				return word;
+				Count(Scope("s" + s.Id), word.ToLowerInvariant(), 1);
+				Count(Scope("u" + s.Id), word.ToLowerInvariant(), 1);	// not yet synchronized
 			}
+			if (!Forms.TryGetValue(word, out string form))
+				return word;
 			List<Meaning> senses = Senses(word);
 			if (senses.Count == 0)
 				return form;
@@ -428,7 +428,7 @@ namespace VelveFen.Cipher.Core.WebService
 			for (int i = 0; i < words.Length; i++)
 				if (i >= masks.Length || masks[i].IndexOf(MaskChar) < 0)
 					words[i] = Regex.Replace(words[i], @"\w+", m => Form(s, m.Value));
-			return string.Join(" ", words);
+			return Regex.Replace(string.Join(" ", words), @"(?<=[^\x00-\xFF]) (?=[^\x00-\xFF])", Separator.ToString());
 		}
 
 		public string predict_eltario(int session, string mask, string plainText) => Call(session, s => Predict(s, plainText, mask));

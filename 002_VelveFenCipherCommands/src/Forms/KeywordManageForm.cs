@@ -4,6 +4,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using VelveFen.Cipher.Core;
+using VelveFen.Cipher.Core.Forms;
 using VelveFen.Cipher.Core.Services;
 using VelveFen.Cipher.Core.WebService;
 using VelveFen.Structures;
@@ -13,7 +14,7 @@ using VelveFen.Equations;
 namespace VelveFen.Cipher.Commands.Forms  {
 	public class KeywordManageForm : System.Windows.Forms.Form	{
 		/// <summary>
-		/// The meaning sub-item would be the fourth entry of each row, after icon, frequency and
+		/// The meaning sub-item is the fourth entry of each row, after icon, frequency and
 		/// keyword text.
 		/// </summary>
 		private const int MeaningColumnIndex = 3;
@@ -27,6 +28,7 @@ namespace VelveFen.Cipher.Commands.Forms  {
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.ColumnHeader columnHeader2;
 		private System.Windows.Forms.ColumnHeader columnHeader3;
+		private System.Windows.Forms.ColumnHeader columnHeader4;
 		private System.Windows.Forms.ColumnHeader columnHeader1;
 		private System.Windows.Forms.ContextMenu contextMenu1;
 		private System.Windows.Forms.MenuItem menuItem1;
@@ -97,6 +99,7 @@ namespace VelveFen.Cipher.Commands.Forms  {
 			this.columnHeader_1 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
+			this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
 			this.contextMenu1 = new System.Windows.Forms.ContextMenu();
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
 			this.menuItem2 = new System.Windows.Forms.MenuItem();
@@ -139,7 +142,8 @@ namespace VelveFen.Cipher.Commands.Forms  {
 			this.lvKeywords.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
 																						 this.columnHeader_1,
 																						 this.columnHeader2,
-																						 this.columnHeader3});
+																						 this.columnHeader3,
+																						 this.columnHeader4});
 			this.lvKeywords.ContextMenu = this.contextMenu1;
 			this.lvKeywords.FullRowSelect = true;
 			this.lvKeywords.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
@@ -167,6 +171,11 @@ namespace VelveFen.Cipher.Commands.Forms  {
 			// 
 			this.columnHeader3.Text = "Keyword/Phrase";
 			this.columnHeader3.Width = 164;
+			// 
+			// columnHeader4
+			// 
+			this.columnHeader4.Text = "Meaning";
+			this.columnHeader4.Width = 164;
 			// 
 			// contextMenu1
 			// 
@@ -462,6 +471,7 @@ namespace VelveFen.Cipher.Commands.Forms  {
 			btnAdd2DomainasAdj.Enabled = lvKeywords.SelectedItems.Count > 0 && lvTargetDomains.SelectedItems.Count > 0;
 			btnAdd2DomainasAdverb.Enabled = lvKeywords.SelectedItems.Count > 0 && lvTargetDomains.SelectedItems.Count > 0;
 			btnAddPhrase.Enabled = lvKeywords.SelectedItems.Count > 0 && lvTargetDomains.SelectedItems.Count > 0;
+			btnAddwMeaning.Enabled = lvKeywords.SelectedItems.Count > 0 && lvTargetDomains.SelectedItems.Count > 0;
 			contextMenu1.MenuItems[1].Enabled = lvKeywords.SelectedItems.Count > 0 && lvTargetDomains.SelectedItems.Count > 0;
 			btnStopCapture.Enabled = lvKeywords.SelectedItems.Count > 0;
 		}	
@@ -580,9 +590,9 @@ namespace VelveFen.Cipher.Commands.Forms  {
 			EltarioServiceProvider sp = sm.ServiceProvider;
 
 
-			object uiService = sp.GetService(typeof(IUIControllerService));
-			string meaning = "";
-			string metainfo = ""; 
+			IUIControllerService uiService = (IUIControllerService)sp.GetService(typeof(IUIControllerService));
+			string meaning = uiService.EditSensesWithModalUI(lvItem.SubItems[2].Text, new EditSensesForm());
+			string metainfo = lvItem.SubItems[2].Text; 
 			bool hasMeaning = meaning != null && meaning.Length > 0;
 			bool isDifferent = meaning != metainfo;
 			if(hasMeaning){

@@ -527,7 +527,7 @@ namespace CommandMapping {
 		private ICommand CreateCommand(string assembly, string type)
 		{
 			// Seeting the variable Default Assembly of ExitCommand, LogoutCommand, DefaultSenseCommand, BanPhraseCommand and ElevatePhraseCommand.
-			string [] OBSOLETE_ASSEMBLY = new string[] { "VelveFen.Cipher.Core.Commands.ExitCommand", "PelteLor.Cipher.Commands.LogoutCommand", "VelveFen.Cipher.Commands.ExitCommand", "VelveFen.Cipher.Commands.SelectFirstEntryCommand", "VelveFen.Cipher.Commands.SelectSecondEntryCommand", "VelveFen.Cipher.Commands.SelectThirdEntryCommand", "VelveFen.Cipher.Commands.SelectFourthEntryCommand", "VelveFen.Cipher.Commands.DefaultSenseCommand", "VelveFen.Cipher.Commands.BanPhraseCommand", "VelveFen.Cipher.Commands.HelpCommand", "VelveFen.Cipher.Commands.ElevatePhraseCommand", "VelveFen.Cipher.Core.Commands.EditShortcutsCommand", "VelveFen.Cipher.Commands.AutoDeleteSenseCommand"};
+			string [] OBSOLETE_ASSEMBLY = new string[] { "VelveFen.Cipher.Core.Commands.ExitCommand", "VelveFen.Cipher.Commands.LogoutCommand", "VelveFen.Cipher.Commands.ExitCommand", "VelveFen.Cipher.Commands.SelectFirstEntryCommand", "VelveFen.Cipher.Commands.SelectSecondEntryCommand", "VelveFen.Cipher.Commands.SelectThirdEntryCommand", "VelveFen.Cipher.Commands.SelectFourthEntryCommand", "VelveFen.Cipher.Commands.DefaultSenseCommand", "VelveFen.Cipher.Commands.BanPhraseCommand", "VelveFen.Cipher.Commands.HelpCommand", "VelveFen.Cipher.Commands.ElevatePhraseCommand", "VelveFen.Cipher.Core.Commands.EditShortcutsCommand", "VelveFen.Cipher.Commands.AutoDeleteSenseCommand"};
 
 			// Assembly names in the settings are relative to the application folder. Path.Combine
 			// returns an absolute name unchanged.

@@ -46,7 +46,7 @@ namespace Localization
 			if ( xlate == null )
 			{
 				xlate = WebService.translate_single_string ( SessionId, SessionInfo.SessionData.uiLangID, eltarioString );
-				xlate = WebService.undo_Eltario ( SessionId, eltarioString );
+				lookupTable [ lookupKey ] = xlate;
 			}
 
 			return xlate;
