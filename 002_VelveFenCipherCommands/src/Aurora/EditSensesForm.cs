@@ -9,7 +9,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// Lets the user pick the sense of a word: one of its meanings or one of its meaning
 	/// overrides, with the mask its Eltario text is made with.
 	/// </summary>
-	public class EditSensesForm : TranslateableForm, IEditSenseForm
+	internal class EditSensesForm : TranslateableForm, IEditSenseForm
 	{
 		private Label lblWord;
 		private TextBox txtWord;

@@ -13,7 +13,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// Signs the user in to the VelveFen web service. On OK the form holds the provider of the new
 	/// session; a failed sign-in is shown and the form stays open.
 	/// </summary>
-	public class EltarioLoginWizard : TranslateableForm, ILoginForm
+	internal class EltarioLoginWizard : TranslateableForm, ILoginForm
 	{
 		private EltarioServiceFactory m_ServiceFactory;
 

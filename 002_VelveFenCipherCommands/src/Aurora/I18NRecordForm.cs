@@ -12,7 +12,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// from the selected template or from the text. On OK the record is saved and its
 	/// internationalized text kept.
 	/// </summary>
-	public class I18NRecordForm : TranslateableForm, II18NRecordForm
+	internal class I18NRecordForm : TranslateableForm, II18NRecordForm
 	{
 		private string m_Text;
 		private InternationalizationTemplateInfo m_Template;

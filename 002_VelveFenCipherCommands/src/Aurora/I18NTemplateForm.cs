@@ -6,7 +6,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// <summary>
 	/// Lets the user pick one of the internationalization templates found for a text.
 	/// </summary>
-	public class I18NTemplateForm : TranslateableForm, II18NTemplateForm
+	internal class I18NTemplateForm : TranslateableForm, II18NTemplateForm
 	{
 		private Label lblWord;
 		private TextBox txtWord;

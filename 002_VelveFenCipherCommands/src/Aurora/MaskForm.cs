@@ -9,7 +9,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// Asks for the mask the base word's Eltario text is predicted with. The mask starts as the
 	/// base word.
 	/// </summary>
-	public class MaskForm : TranslateableForm, IMaskForm
+	internal class MaskForm : TranslateableForm, IMaskForm
 	{
 		private Label lblBaseWord;
 		private TextBox txtBaseWord;

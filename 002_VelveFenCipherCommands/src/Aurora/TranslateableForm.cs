@@ -25,7 +25,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// through the <see cref="ServiceProvider"/> property.
 	/// </para>
 	/// </remarks>
-	public class TranslateableForm : Form, IServicableForm
+	internal class TranslateableForm : Form, IServicableForm
 	{
 		private EltarioTextManager m_TextManager;
 		private EltarioServiceProvider m_EltarioServiceProvider;

@@ -11,7 +11,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// Edits the session's translation pairs: the target of the selected pair is typed below the
 	/// list. On OK the changed pairs are sent to the session.
 	/// </summary>
-	public class TranslationPairsForm : TranslateableForm, ITranslationPairsForm
+	internal class TranslationPairsForm : TranslateableForm, ITranslationPairsForm
 	{
 		private PairsInfo m_Pairs;
 

@@ -9,7 +9,7 @@ namespace VelveFen.Cipher.Core.Forms
 	/// <summary>
 	/// Shows the options of the session; OK sends the changed ones to the server with UpdateSession.
 	/// </summary>
-	public class SessionSettingsForm : TranslateableForm
+	internal class SessionSettingsForm : TranslateableForm
 	{
 		private CheckBox chkAutoComplete;
 		private CheckBox chkRetPseudo;
