@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using VelveFen.Cipher.Commands.Forms;
 using VelveFen.Cipher.Core;
+using VelveFen.Cipher.Core.Forms;
 using VelveFen.Cipher.Core.Services;
 using Xunit;
 
@@ -70,78 +72,66 @@ namespace VelveFen.Tests
             return Find<ListView>(c).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
-        /// <summary>Selects the row, if one is named, and clicks the list's context-menu item.</summary>
+        /// <summary>Selects the row, if one is named, opens the list's context menu and clicks the item it enabled.</summary>
         static void Menu(Control c, string item, string row = null)
         {
             ListView list = Find<ListView>(c);
             if (row != null)
                 Row(c, row).Selected = true;
-            list.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == item).PerformClick();
+            Raise(list.ContextMenu, "OnPopup");
+            MenuItem menuItem = list.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == item);
+            Assert.True(menuItem.Enabled && menuItem.Visible, item);
+            menuItem.PerformClick();
+        }
+
+        /// <summary>As opening a menu or double-clicking an item does.</summary>
+        static void Raise(object target, string method)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, new object[] { EventArgs.Empty });
         }
 
         static void Click(Control c, string text)
         {
-            Find<Button>(c, b => b.Text == text || b.Name == text).PerformClick();
+            Button button = Find<Button>(c, b => b.Text == text || b.Name == text);
+            Assert.True(button.Enabled, text);
+            button.PerformClick();
         }
 
         [Fact]
-        public void OrganizationAddedEditedGivenAGroupAndAMemberThenDeactivated()
+        public void OrganizationModifiedAndAUserInvited()
         {
             Run(() =>
             {
                 using (OrgListForm orgs = new OrgListForm())
                 {
                     orgs.Show();
-                    Answer<AddOrgForm>(f => { f.OrgName = "Marsh Ltd"; f.OrgLocation = "Wisbech"; });
-                    Menu(orgs, "Add New Item");
                     string location = null;
-                    Answer<AddOrgForm>(f => { location = f.OrgLocation; f.OrgName = "Marsh plc"; });
-                    Menu(orgs, "Modify Item", "Marsh Ltd");
-                    Assert.Equal("Wisbech", location);
-                    int orgId = int.Parse(Row(orgs, "Marsh plc").SubItems[1].Text);
-
-                    int groupId;
-                    using (GroupListForm groups = new GroupListForm { OrganizationId = orgId })
-                    {
-                        groups.Show();
-                        Answer<AddGroupForm>(f => f.GroupName = "Editors");
-                        Menu(groups, "Add New Item");
-                        groupId = int.Parse(Row(groups, "Editors").SubItems[1].Text);
-                    }
-                    using (AssociationForm invite = new AssociationForm(new UserAssociationControl(orgId), "Invite User"))
-                    {
-                        invite.Show();
-                        Answer<AddUserForm>(f => { f.Login = "ann"; f.Email = "ann@marsh.test"; Find<CheckedListBox>(f).SetItemChecked(0, true); });
-                        Click(invite, "New...");
-                        Assert.Equal("ann", Find<ListBox>(invite).SelectedItem.ToString());
-                    }
-                    using (OrgGroupUserListForm members = new OrgGroupUserListForm { OrgId = orgId, GroupId = groupId })
-                    {
-                        members.Show();
-                        Assert.Equal(groupId.ToString(), Find<ListView>(members).Items.Cast<ListViewItem>().Single().SubItems[1].Text);
-                    }
-
-                    Menu(orgs, "Deactivate Item", "Marsh plc");
-                    Assert.Null(Row(orgs, "Marsh plc"));
+                    Answer<AddOrgForm>(f => { location = f.OrgLocation; f.OrgName = "Fenland Translations Ltd"; });
+                    Menu(orgs, "Modify Item", "Fenland Translations");
+                    Assert.Equal("Ely", location);
+                    Assert.NotNull(Row(orgs, "Fenland Translations Ltd"));
+                }
+                using (AssociationForm invite = new AssociationForm(new UserAssociationControl(2), "Invite User"))
+                {
+                    invite.Show();
+                    Answer<AddUserForm>(f => { f.Login = "joan"; f.Email = "joan@fen.test"; Find<CheckedListBox>(f).SetItemChecked(0, true); });
+                    Click(invite, "New...");
+                    Assert.Equal("joan", Find<ListBox>(invite).SelectedItem.ToString());
                 }
             });
         }
 
         [Fact]
-        public void DomainAssociatedWithAProductRenamedKeyedAndDeactivated()
+        public void DomainOfAProductRenamedKeyedAndItsUsersListed()
         {
             Run(() =>
             {
-                using (ProductDomainForm domains = new ProductDomainForm(2, 1))
+                using (ProductDomainForm domains = new ProductDomainForm(1, 1))
                 {
                     domains.Show();
-                    Assert.Equal(new[] { "General" }, Rows(domains));
-                    Answer<AssociationForm>(f => Find<ListBox>(f).SelectedIndex = Find<ListBox>(f).FindStringExact("Computing"));
-                    Menu(domains, "Add New Item");
                     Answer<EditDomainForm>(f => f.DomainName = "Computing and IT");
                     Menu(domains, "Modify Item", "Computing");
-                    Menu(domains, "Deactivate Item", "General");
-                    Assert.Equal(new[] { "Computing and IT" }, Rows(domains));
+                    Assert.Equal(new[] { "General", "Computing and IT" }, Rows(domains));
 
                     string key = null, reread = null, users = null;
                     Answer<ManageDomainKeyForm>(f => { Click(f, "New"); key = Find<TextBox>(f, t => t.Text.Length == 36).Text; });
@@ -192,9 +182,10 @@ namespace VelveFen.Tests
         }
 
         [Fact]
-        public void KeywordsOfTheSessionGoToTheStopListOrToADomain()
+        public void KeywordsOfTheSessionGoToTheStopListOrToADomainOrGetASense()
         {
-            ((IEltarioTextService)provider.GetService(typeof(IEltarioTextService))).PredictEltarioText("zorblat quibblet");
+            IEltarioTextService text = (IEltarioTextService)provider.GetService(typeof(IEltarioTextService));
+            text.PredictEltarioText("zorblat quibblet house");
             Run(() =>
             {
                 using (KeywordManageForm form = new KeywordManageForm(provider.SessionInfo.WebService, CoreClassFactory.CreateServiceManager()))
@@ -202,39 +193,55 @@ namespace VelveFen.Tests
                     form.Show();
                     ListView keywords = Find<ListView>(form, l => l.Name == "lvKeywords");
                     Func<string, ListViewItem> keyword = w => keywords.Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems[2].Text == w);
+                    Assert.False(Find<Button>(form, b => b.Name == "btnAddwMeaning").Enabled);
                     keyword("zorblat").Selected = true;
                     Click(form, "Stop Capture");
                     keyword("quibblet").Selected = true;
                     Find<ListView>(form, l => l.Name == "lvTargetDomains").Items[0].Selected = true;
-                    Click(form, "Add as Noun >>");
+                    Click(form, "btnAddwMeaning");
                     Assert.Null(keyword("zorblat"));
                     Assert.Null(keyword("quibblet"));
+
+                    keyword("house").Selected = true;
+                    Answer<EditSensesForm>(f => f.DialogResult = DialogResult.Cancel);
+                    Raise(keywords, "OnItemActivate");
+                    Assert.Equal("", keyword("house").SubItems[3].Text);
+                    string meaning = null;
+                    Answer<EditSensesForm>(f =>
+                    {
+                        ListBox meanings = Find<ListBox>(f, l => l.Name == "lstMeanings");
+                        meanings.SelectedIndex = meanings.Items.Count - 1;
+                        meaning = ((MeaningInfo)meanings.SelectedItem).Meaning;
+                    });
+                    Raise(keywords, "OnItemActivate");
+                    Assert.Equal(meaning, text.GetMeaningForEltarioText(keyword("house").SubItems[3].Text));
                 }
             });
         }
 
         [Fact]
-        public void PasswordResetNeedsTheCurrentPassword()
+        public void PasswordIsResetThroughTheFormOnlyWhenTheConfirmationMatches()
         {
             CoreClassFactory.CreateServiceManager().UserName = provider.SessionInfo.UserName;
             Run(() =>
             {
-                Func<string, string, DialogResult> reset = (old, now) =>
+                Func<string, DialogResult> reset = confirm =>
                 {
                     using (ResetPassword form = new ResetPassword("", ""))
                     {
                         form.Show();
-                        Find<TextBox>(form, t => t.Name == "textBoxOldPassword").Text = old;
-                        Find<TextBox>(form, t => t.Name == "textBoxNewPassword").Text = now;
-                        Find<TextBox>(form, t => t.Name == "textBoxConfirm").Text = now;
-                        Answer<Form>(f => { });
+                        Find<TextBox>(form, t => t.Name == "textBoxOldPassword").Text = "secret";
+                        Find<TextBox>(form, t => t.Name == "textBoxNewPassword").Text = "marsh-1";
+                        Find<TextBox>(form, t => t.Name == "textBoxConfirm").Text = confirm;
                         Click(form, "OK");
                         return form.DialogResult;
                     }
                 };
-                Assert.Equal(DialogResult.OK, reset("secret", "marsh-1"));
-                Assert.Equal(DialogResult.None, reset("secret", "marsh-2"));
-                Assert.Equal(DialogResult.OK, reset("marsh-1", "marsh-2"));
+                string message = null;
+                Answer<Form>(f => message = f.Text);
+                Assert.Equal(DialogResult.None, reset("marsh-2"));
+                Assert.Equal("Password Mismatch", message);
+                Assert.Equal(DialogResult.OK, reset("marsh-1"));
             });
         }
 

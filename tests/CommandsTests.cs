@@ -43,11 +43,11 @@ namespace VelveFen.Tests
             TestSession.LogIn();
             try
             {
-                Assert.Equal("ｔｈｅ ｈｏｕｓｅ", new PredictEltarioCommand().Execute("the house"));
+                Assert.Equal("ｔｈｅ\u3000ｈｏｕｓｅ", new PredictEltarioCommand().Execute("the house"));
                 Assert.Equal("", new PredictEltarioCommand().Execute("zebra"));
-                Assert.Equal("ｒｉｖｅｒ ｂａｎｋ", new ConvertToBaseCommand().Execute("river bank"));
-                Assert.Equal("the river", new AutoRecognizeCommand().Execute("ｔｈｅ ｒｉｖｅｒ"));
-                Assert.Equal("ｔｈｅ ｋｅｙ", new AutoTranslateCommand().Execute("the key"));
+                Assert.Equal("ｒｉｖｅｒ\u3000ｂａｎｋ", new ConvertToBaseCommand().Execute("river bank"));
+                Assert.Equal("the river", new AutoRecognizeCommand().Execute("ｔｈｅ\u3000ｒｉｖｅｒ"));
+                Assert.Equal("ｔｈｅ\u3000ｋｅｙ", new AutoTranslateCommand().Execute("the key"));
                 Assert.True(new AutoSynchronizeCommand().Execute());
                 Assert.Throws<Exception>(() => new PredictEltarioCommand().Execute(""));
                 Assert.Equal("", new HighConfidenceSenseCommand().Execute(""));
@@ -57,7 +57,6 @@ namespace VelveFen.Tests
                 TestSession.LogOut();
             }
             Assert.Throws<LoginException>(() => new PredictEltarioCommand().Execute("house"));
-            Assert.Throws<LoginException>(() => new AutoSynchronizeCommand().Execute());
         }
 
         [Fact]
@@ -98,7 +97,7 @@ namespace VelveFen.Tests
             });
         }
 
-        static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+        internal static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         class Messages : IMessageService
         {

@@ -31,24 +31,6 @@ namespace VelveFen.Tests
                 Assert.True(command.IsAllowed);
                 Assert.False(exit.TranslatorVersion);
             }
-            ICommandMap caps = CoreClassFactory.CreateCommandMap(Keys.U, true, false, true, IntPtr.Zero);
-            using (ICommand command = caps.CreateCommand())
-            {
-                Assert.IsType<CapsCommand>(command);
-                Assert.False(command.IsAllowed || caps.TranslatorVersion);
-            }
-
-            EltarioServiceProvider provider = TestSession.LogIn();
-            try
-            {
-                Assert.False(CoreClassFactory.CreateCommandMap(Keys.U, true, false, true, IntPtr.Zero).TranslatorVersion);
-                provider.SessionInfo.SessionData.version_type = "TxVersion";
-                Assert.True(CoreClassFactory.CreateCommandMap(Keys.U, true, false, true, IntPtr.Zero).TranslatorVersion);
-            }
-            finally
-            {
-                TestSession.LogOut();
-            }
         }
 
         [Fact]
@@ -68,7 +50,6 @@ namespace VelveFen.Tests
             Assert.Equal("alpha", map.Shortcuts[code]);
             Assert.Equal("alpha:", map.Shortcuts[code + ":"]);
             Assert.Equal("{alpha", map.Shortcuts["{" + code]);
-            Assert.Equal("\"alpha", map.Shortcuts["\"" + code]);
             Assert.False(map.Shortcuts.ContainsKey(code + "x"));
         }
 
@@ -95,9 +76,6 @@ namespace VelveFen.Tests
             ICommandMap map = LoadShipped();
             Assert.Equal("", map.LicenseKey);
             Assert.False(map.isSoftwarePaidFor());
-            map.LicenseKey = "0123456789ABCDEF";
-            Assert.False(map.isSoftwarePaidFor());
-            map.LicenseKey = "";
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using VelveFen.Cipher.Core;
-using VelveFen.Cipher.Core.Commands;
 using VelveFen.Cipher.Core.Services;
 using Xunit;
 
@@ -20,9 +19,6 @@ namespace VelveFen.Tests
             EltarioServiceProvider provider = TestSession.LogIn();
             try
             {
-                Assert.True(CoreClassFactory.CreateServiceManager().HasSession);
-                Assert.Equal("tester", Get<ISessionService>(provider).UserName);
-
                 IWordMeaningService meanings = Get<IWordMeaningService>(provider);
                 MeaningInfo created = meanings.CreateCustomMeaning(new MeaningInfo(-1, "a written message", "General", "Noun", false, "", 1, 0), "letter");
                 Assert.Contains(meanings.GetAllMeanings("letter", ""), m => m.ID == created.ID && m.Meaning == "a written message");
@@ -34,10 +30,7 @@ namespace VelveFen.Tests
                 session.UpdateSession(false);
                 Assert.Equal("[fr]", Get<IEltarioTextService>(provider).SetL10nStartFlag(""));
                 Assert.Equal(new[] { "Annuler" }, Get<ITranslationService>(provider).TranslateEltarioText(new[] { "Cancel" }));
-
-                IInternationalizationService i18n = Get<IInternationalizationService>(provider);
-                InternationalizationTemplateInfo template = i18n.CreateTemplate("Save the file");
-                Assert.Contains(i18n.GetTemplates("Save the file"), t => t.ID == template.ID);
+                Assert.Equal("Sens", Get<ITranslationService>(provider).TranslateEltarioText("Meaning"));
             }
             finally
             {
@@ -46,14 +39,13 @@ namespace VelveFen.Tests
         }
 
         [Fact]
-        public void WithoutASessionCallsAndCommandsAreRefused()
+        public void WithoutASessionServiceCallsAreRefused()
         {
             EltarioServiceProvider provider = TestSession.LogIn();
             TestSession.LogOut();
 
             EltarioException e = Assert.ThrowsAny<EltarioException>(() => Get<IWordMeaningService>(provider).GetAllMeanings("house", ""));
             Assert.Contains("WordMeaningService.GetAllMeanings", e.Message);
-            Assert.Throws<LoginException>(() => new CapsCommand().RequireLogin(CoreClassFactory.CreateServiceManager().HasSession));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using VelveFen.Cipher.Commands.Forms.Intellisense;
@@ -59,9 +58,9 @@ namespace VelveFen.Tests
                     {
                         TextBox editor = HookFactory.Editor.Editor;
                         editor.Text = "";
-                        Xdotool("search --name ^Editor$ windowfocus --sync type --delay 60 \"" + text + "\"");
+                        UiThread.Xdotool("search --name ^Editor$ windowfocus --sync type --delay 60 \"" + text + "\"");
                         Assert.Equal(flags == 'Y', UiThread.PumpUntil(advisoryShown, flags == 'Y' ? 5000 : 1500));
-                        Xdotool("key ctrl+1");
+                        UiThread.Xdotool("key ctrl+1");
                         UiThread.PumpUntil(() => editor.Text != text, 2000);
                         return editor.Text;
                     }
@@ -76,12 +75,6 @@ namespace VelveFen.Tests
         static T Advisory<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible);
-        }
-
-        static void Xdotool(string arguments)
-        {
-            Process xdotool = Process.Start("xdotool", arguments);
-            UiThread.PumpUntil(() => xdotool.HasExited);
         }
     }
 }

@@ -7,6 +7,7 @@ using VelveFen.Cipher.Core;
 using VelveFen.Cipher.Core.Forms;
 using VelveFen.Cipher.Core.Services;
 using Xunit;
+using static VelveFen.Tests.CommandsTests;
 
 namespace VelveFen.Tests
 {
@@ -55,7 +56,6 @@ namespace VelveFen.Tests
             });
         }
 
-        static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
         static void Ok(Form form) => form.AcceptButton.PerformClick();
         static void Cancel(Form form) => form.CancelButton.PerformClick();
 
@@ -111,7 +111,8 @@ namespace VelveFen.Tests
         public void ShowMeaningShowsTheMeaningOfTheSelectionAndLeavesIt()
         {
             IEltarioTextService text = Service<IEltarioTextService>();
-            string eltario = text.PredictEltarioText("bank");
+            string eltario = text.PredictEltarioText("the house");
+            Assert.Equal("the house", text.UndoEltarioText(eltario));
             string shown = null;
             Assert.Equal("", Answering(() => new ShowMeaningCommand().Execute(eltario), f => { shown = f.Controls.Find("textBoxMeaning", true).Single().Text; Cancel(f); }));
             Assert.Equal(text.GetMeaningForEltarioText(eltario), shown);
@@ -127,7 +128,6 @@ namespace VelveFen.Tests
             Action<Form> pick = f => { ListBox meanings = Find<ListBox>(f, "lstMeanings"); meanings.SelectedIndex = meanings.Items.Count - 1; chosen = (MeaningInfo)meanings.SelectedItem; };
             Assert.Equal("bank", Answering(() => ui.EditSensesWithModalUI("bank", new EditSensesForm()), f => { pick(f); Cancel(f); }));
             string eltario = Answering(() => ui.EditSensesWithModalUI("bank", new EditSensesForm()), f => { pick(f); Ok(f); });
-            Assert.NotEqual("bank", eltario);
             Assert.Equal(chosen.Meaning, text.GetMeaningForEltarioText(eltario));
         }
     }

@@ -1,6 +1,7 @@
 using System;
-using System.Diagnostics;
+using System.Threading;
 using System.Windows.Forms;
+using VelveFen.Cipher.Commands.Forms.Intellisense;
 using VelveFen.Cipher.Core;
 using VelveFen.Cipher.Core.Navigation;
 using VelveFen.ManagedHooks;
@@ -10,8 +11,8 @@ namespace VelveFen.Tests
 {
     public class StartTests
     {
-        [Fact]
-        public void CapsHotkeyUpperCasesTheEditorSelectionOnlyInATranslatorSession()
+        /// <summary>On the UI thread, as the start joins them: Command.xml, a session, the keyboard navigation.</summary>
+        static void Started(Action<EltarioServiceProvider, INavManager> work)
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             CoreClassFactory.CreateCommandMapEmpty().LoadCommands("Command.xml");
@@ -21,17 +22,47 @@ namespace VelveFen.Tests
                 UiThread.Run(() =>
                 {
                     using (INavManager nav = CoreClassFactory.CreateNavManager())
-                    {
-                        Assert.Equal("hello world", PressCaps());
-                        provider.SessionInfo.SessionData.version_type = "TxVersion";
-                        Assert.Equal("HELLO world", PressCaps());
-                    }
+                        work(provider, nav);
                 });
             }
             finally
             {
                 TestSession.LogOut();
             }
+        }
+
+        [Fact]
+        public void CapsHotkeyUpperCasesTheEditorSelectionOnlyInATranslatorSession()
+        {
+            Started((provider, nav) =>
+            {
+                Assert.Equal("hello world", PressCaps());
+                provider.SessionInfo.SessionData.version_type = "TxVersion";
+                Assert.Equal("HELLO world", PressCaps());
+            });
+        }
+
+        [Fact]
+        public void LogoutHotkeyEndsAPlainSessionAndTypingGoesOnWithoutError()
+        {
+            Exception error = null;
+            ThreadExceptionEventHandler record = (sender, e) => error = e.Exception;
+            Started((provider, nav) =>
+            {
+                using (new IntellisenseManager())
+                {
+                    nav.NavigationException += record;
+                    Application.ThreadException += record;
+                    TextBox editor = HookFactory.Editor.Editor;
+                    editor.Text = "";
+                    UiThread.Xdotool("search --name ^Editor$ windowfocus --sync key ctrl+shift+F10 type --delay 60 \"recieve inte\"");
+                    bool typed = UiThread.PumpUntil(() => editor.Text == "recieve inte");
+                    Application.ThreadException -= record;
+                    Assert.True(typed);
+                    Assert.False(provider.SessionInfo.WebService.revive_session(provider.SessionInfo.SessionID));
+                }
+            });
+            Assert.Null(error);
         }
 
         /// <summary>
@@ -42,8 +73,7 @@ namespace VelveFen.Tests
             TextBox editor = HookFactory.Editor.Editor;
             editor.Text = "hello world";
             editor.Select(0, 5);
-            Process xdotool = Process.Start("xdotool", "search --name ^Editor$ windowfocus --sync key ctrl+shift+u");
-            UiThread.PumpUntil(() => xdotool.HasExited);
+            UiThread.Xdotool("search --name ^Editor$ windowfocus --sync key ctrl+shift+u");
             UiThread.PumpUntil(() => editor.Text != "hello world", 1000);
             return editor.Text;
         }

@@ -65,5 +65,12 @@ namespace VelveFen.Tests
             }
             return condition();
         }
+
+        /// <summary>On the UI thread: a user's keys and clicks through xdotool.</summary>
+        public static void Xdotool(string arguments)
+        {
+            Process xdotool = Process.Start("xdotool", arguments);
+            PumpUntil(() => xdotool.HasExited);
+        }
     }
 }
