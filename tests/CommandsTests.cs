@@ -160,12 +160,16 @@ namespace VelveFen.Tests
                 Assert.Equal(template.ID, picked.SelectedTemplate.ID);
 
                 // the server's pairs may have been edited by another test: compare with the target offered
+                ISessionService session = provider.GetService(typeof(ISessionService)) as ISessionService;
+                session.UILanguage = (provider.GetService(typeof(IReferenceListService)) as IReferenceListService).GetUILanguages().Single(l => l.ID == 2);
+                session.UpdateSession(false);
                 string chosen = null;
                 string leveraged = Answered(() => new LeveragedPhrasesForm(), f => ui.PredictEltarioWithModalLeveragePhraseUI("the river bank", f), f =>
                 {
                     ListBox targets = Find<ListBox>(f, "lstLeveragablePhrases");
                     targets.SelectedIndex = targets.Items.Count - 1;
                     chosen = targets.Text;
+                    Assert.Equal("Annuler", Find<Button>(f, "btnCancel").Text);
                     f.AcceptButton.PerformClick();
                 });
                 Assert.Equal("the " + chosen, leveraged);

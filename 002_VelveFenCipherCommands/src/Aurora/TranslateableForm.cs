@@ -163,6 +163,7 @@ namespace VelveFen.Cipher.Core.Forms
 				// ServiceProvider must be set before this runs.
 				ITranslationService translator = ServiceProvider.GetService( typeof( ITranslationService ) ) as ITranslationService;
 				m_TextManager.TranslationService = translator;
+				m_TextManager.TranslateText();
 				m_TextManager.UpdateUIText( this );
 			}
 			catch( Exception ex )

@@ -141,6 +141,7 @@ namespace VelveFen.Cipher.Commands.Forms
 				// something that is not an ITranslationService, the 'as' cast yields null.
 				ITranslationService translator = EltarioServiceProvider.GetService( typeof( ITranslationService ) ) as ITranslationService;
 				m_TextManager.TranslationService = translator;
+				m_TextManager.TranslateText();
 				m_TextManager.UpdateUIText( this );
 			}
 			finally
