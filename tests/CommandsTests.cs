@@ -159,10 +159,10 @@ namespace VelveFen.Tests
                 });
                 Assert.Equal(template.ID, picked.SelectedTemplate.ID);
 
-                // the server's pairs may have been edited by another test: compare with the target offered
                 ISessionService session = provider.GetService(typeof(ISessionService)) as ISessionService;
                 session.UILanguage = (provider.GetService(typeof(IReferenceListService)) as IReferenceListService).GetUILanguages().Single(l => l.ID == 2);
                 session.UpdateSession(false);
+                // the server's pairs may have been edited by another test: compare with the target offered
                 string chosen = null;
                 string leveraged = Answered(() => new LeveragedPhrasesForm(), f => ui.PredictEltarioWithModalLeveragePhraseUI("the river bank", f), f =>
                 {
