@@ -18,5 +18,13 @@ namespace VelveFen.Tests
             Assert.Equal("deposit money", data.meanings[1]);
             Assert.Equal(12L, data.synsetids[1]);
         }
+
+        [Fact]
+        public void TemplateSizedForItsLanguagesTakesTheirOverrides()
+        {
+            i18nTemplate template = new i18nTemplate(1, 1, "greeting", "", "", 2);
+            template.langOverrides[1] = new langOverride { toLangID = 2, @override = "salut" };
+            Assert.Equal(2, template.langOverrides.Length);
+        }
     }
 }

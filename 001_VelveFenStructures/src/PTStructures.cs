@@ -249,7 +249,7 @@ namespace VelveFen.Structures
       this.name = _name;
       this.prefixComment = _prefixComment;
       this.postfixComment = _postfixComment;
-      Array.CreateInstance(typeof(langOverride), _maxLanguageCount);
+      this.langOverrides = (langOverride[])Array.CreateInstance(typeof(langOverride), _maxLanguageCount);
     }
   }
 
