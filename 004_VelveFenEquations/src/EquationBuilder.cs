@@ -25,9 +25,9 @@ namespace VelveFen.Equations
             // The table is resolved against the process's current directory.
             string var = Path.Combine(Environment.CurrentDirectory, "latextx.txt");
 
-            StreamReader strDataIn = new StreamReader(File.OpenRead(var));
-
-            do{
+            using (StreamReader strDataIn = new StreamReader(File.OpenRead(var)))
+            {
+            while (strDataIn.EndOfStream == false) {
 
             string strLine = strDataIn.ReadLine();
 
@@ -41,14 +41,16 @@ namespace VelveFen.Equations
 	            latextx.Add((contents[1]).TrimEnd('\t'));
 	        else
 	            latextx.Add("");
-	        } while (strDataIn.EndOfStream == false);
+	        }
 	
         strDataIn.Close();
+            }
  
         }
 		
         public string DeriveLookupKey(string i_str)
         {
+            string original = i_str;
             try
             {
                 i_str = removeFrac(i_str); //remove useless wraps
@@ -61,11 +63,10 @@ namespace VelveFen.Equations
             catch (Exception)
             {
                 //ignore errors, just lookup orignial
-                
+                i_str = original;
             }
 
-            // The 15-character cap applies even when a step threw and the input came back partly
-            // transformed.
+            // The 15-character cap applies to the original too when a step threw.
             if (i_str.Length > 15)
                 i_str = i_str.Substring(0, 15); //reasonable limit
 
@@ -78,7 +79,7 @@ namespace VelveFen.Equations
             char close = '}';
             bool woArguments = false;
 
-            string[] dup = new string[] { @"\frac{", @"\times{", @"\prod{", @"\tfrac{", @"\frac {", @"\tfrac {", @"\cfrac {", @"\cfrac {" };
+            string[] dup = new string[] { @"\frac{", @"\times{", @"\prod{", @"\tfrac{", @"\frac {", @"\tfrac {", @"\cfrac {", @"\cfrac{" };
             
             try
             {
