@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using VelveFen.Cipher.Commands.Forms.Intellisense;
 using VelveFen.Cipher.Core;
+using VelveFen.Cipher.Core.Intellisense;
 using VelveFen.ManagedHooks;
 using VelveFen.Structures;
 using Xunit;
@@ -29,6 +30,36 @@ namespace VelveFen.Tests
                 TermProofAdvisoryForm advisory = Advisory<TermProofAdvisoryForm>();
                 return advisory != null && advisory.Results.GetResult(advisory.ConvertUniversalIndex(0)).ToText == "receive";
             }));
+        }
+
+        [Fact]
+        public void AFragmentWithAnUnderscoreAndABracketIsMatchedAsTyped()
+        {
+            TestSession.LogIn();
+            try
+            {
+                AutoCompleteManager manager = new AutoCompleteManager(CoreClassFactory.CreateServiceManager());
+                Assert.Equal("inte_(", manager.straightprocess("inte_(", "", "", ""));
+            }
+            finally
+            {
+                TestSession.LogOut();
+            }
+        }
+
+        [Fact]
+        public void ThePhraseListKeepsItsSelectionWhenResized()
+        {
+            UiThread.Run(() =>
+            {
+                using (WordWrappingListBox phrases = new WordWrappingListBox())
+                {
+                    phrases.Items.AddRange(new object[] { "first", "second" });
+                    ((ListBox)phrases.Controls[0]).SelectedIndex = 1;
+                    phrases.Width += 40;
+                    Assert.Equal(1, phrases.SelectedIndex);
+                }
+            });
         }
 
         [Fact]

@@ -36,6 +36,8 @@ namespace VelveFen.Tests
         {
             Started((provider, nav) =>
             {
+                nav.SelectorEnabled = true;
+                Assert.True(nav.SelectorEnabled);
                 Assert.Equal("hello world", PressCaps());
                 provider.SessionInfo.SessionData.version_type = "TxVersion";
                 Assert.Equal("HELLO world", PressCaps());

@@ -32,13 +32,11 @@ namespace CommandMapping {
 		private static ArrayList applicationDelays = ArrayList.Synchronized(new ArrayList());
 		private static ArrayList applicationExportMethods = ArrayList.Synchronized(new ArrayList());
 		/// <summary>
-		/// LoadCommands does not clear this list, so each load adds the file's prefixes to those
-		/// already present.
+		/// LoadCommands clears this list, so after each load it holds the file's prefixes only.
 		/// </summary>
 		private static ArrayList prefixes = ArrayList.Synchronized(new ArrayList());
 		/// <summary>
-		/// LoadCommands fills this list but does not clear it, so repeated loads add more selector
-		/// entries.
+		/// LoadCommands clears and fills this list from the file's selector commands.
 		/// </summary>
 		private static ArrayList selectors = ArrayList.Synchronized(new ArrayList());
 		/// <summary>
@@ -669,8 +667,9 @@ namespace CommandMapping {
             // half-loaded state.
             lock (commands.SyncRoot)
             {
-                // Prefixes and selectors are not cleared here.
                 commands.Clear();
+                prefixes.Clear();
+                selectors.Clear();
                 applications.Clear();
                 applicationDelays.Clear();
                 applicationExportMethods.Clear();

@@ -47,8 +47,8 @@ namespace FileLogging
 		{
 			if( listener != null )
 			{
-				// Removal is by name, so any other listener sharing this name is removed too.
-				Trace.Listeners.Remove( listenerName );
+				// Removal is by instance, so another logger's listener of the same name stays.
+				Trace.Listeners.Remove( listener );
 				listener.Flush();
 				listener.Dispose();
 			}

@@ -89,7 +89,7 @@ namespace KeyboardNavigation
         public bool SelectorEnabled {
             get {
                 CheckDisposed();
-                return !m_selectorEnabled;
+                return m_selectorEnabled;
             }
             set {
                 CheckDisposed();

@@ -51,14 +51,16 @@ namespace Localization
 						template.prefixComment,
 						template.postfixComment
 						);
-					// langOverrides is read here without a null check, unlike in CreateTemplate
-					// and ConvertRecordToRecordInfo.
-					tplInfos[i].Overrides = new InternationalizationLanguageOverrideInfo[template.langOverrides.Length];
-					for (int j=0; j<template.langOverrides.Length; ++j) {
-						tplInfos[i].Overrides[j] = new InternationalizationLanguageOverrideInfo(
-							template.langOverrides[j].toLangID,
-							template.langOverrides[j].@override
-							);
+					// A template without overrides is kept, as in CreateTemplate and
+					// ConvertRecordToRecordInfo.
+					if (template.langOverrides != null) {
+						tplInfos[i].Overrides = new InternationalizationLanguageOverrideInfo[template.langOverrides.Length];
+						for (int j=0; j<template.langOverrides.Length; ++j) {
+							tplInfos[i].Overrides[j] = new InternationalizationLanguageOverrideInfo(
+								template.langOverrides[j].toLangID,
+								template.langOverrides[j].@override
+								);
+						}
 					}
 				}
 			}
@@ -75,7 +77,7 @@ namespace Localization
 			// The result is null if none matches.
 			if (record.TemplateID > 0) {
 				string text = GetPivotTextForRecord(record);
-				var tplInfos = this.GetTemplates(text);
+				var tplInfos = this.GetTemplates(text) ?? new InternationalizationTemplateInfo[0];
 				foreach (var tplInfo in tplInfos) {
 					if (tplInfo.ID == record.TemplateID) {
 						resultTplInfo = tplInfo;

@@ -295,9 +295,9 @@ namespace Localization
                 {
                     throw new ArgumentNullException("UILanguage");
                 }
-                // This uses the cached language, which is null until EndInit has found a match, so
-                // a set before then throws.
-                if (value.ID != this.mCurrentUILang.ID)
+                // The cached language is null until EndInit has found a match; any language is
+                // then a change.
+                if (this.mCurrentUILang == null || value.ID != this.mCurrentUILang.ID)
                 {
                     // reset flags...
                     this.sessionChanged = true;
@@ -329,7 +329,7 @@ namespace Localization
                 {
                     throw new ArgumentNullException("DocumentLanguage");
                 }
-                if (value.ID != this.mCurrentDocLang.ID)
+                if (this.mCurrentDocLang == null || value.ID != this.mCurrentDocLang.ID)
                 {
                     // reset flags...
                     this.sessionChanged = true;
@@ -354,7 +354,7 @@ namespace Localization
                 {
                     throw new ArgumentNullException("TargetLanguage");
                 }
-                if (value.ID != this.mCurrentTarLang.ID)
+                if (this.mCurrentTarLang == null || value.ID != this.mCurrentTarLang.ID)
                 {
                     // reset flags...
                     this.sessionChanged = true;
@@ -622,9 +622,10 @@ namespace Localization
             {
                 // After notifying, the event is cleared so the same language change is not
                 // reported twice.
-                if (this.NewSessionCreated != null)
+                ServiceChangedHandler handler = this.NewSessionCreated;
+                if (handler != null)
                 {
-                    this.NewSessionCreated(this, this.evt);
+                    handler(this, this.evt);
                 }
                 this.evt = null;
             }

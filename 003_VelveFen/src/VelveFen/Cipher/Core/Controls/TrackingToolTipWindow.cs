@@ -136,9 +136,9 @@ namespace VelveFen.Cipher.Core.Controls
 
 				int result = ToolTipNative.ToolTipNative.SendMessage( Handle, 
 					ToolTipNative.ToolTipNative.ToolTipMessage.DelTool, IntPtr.Zero, ref toolItemStruct );
-				// The shown state entry is kept, so IsActive returns the last value even after
-				// removal.
+				// The shown state goes with the tool, so IsActive reports false after removal.
 				toolWindowsToTools.Remove( toolWindow );
+				toolWindowsToShownState.Remove( toolWindow );
 			}
 		}
 
@@ -307,12 +307,13 @@ namespace VelveFen.Cipher.Core.Controls
 		/// </summary>
 		private CreateParams GetTrackingToolTipWindowCreateParams( IntPtr parentWindow )
 		{
-			// Built once for the constructor; only class name, caption, parent and class style are set.
+			// Built once for the constructor; only class name, caption, parent and window style
+			// (popup, always tip, no prefix) are set.
 			CreateParams result = new CreateParams();
 			result.ClassName = ToolTipNative.ToolTipNative.ToolTipWindowClassName;
 			result.Caption = "";
 			result.Parent = parentWindow;
-			result.ClassStyle = unchecked( (int)0x80000003 );
+			result.Style = unchecked( (int)0x80000003 );
 
 			return( result );
 		}

@@ -173,7 +173,11 @@ namespace VelveFen.Cipher.Core.Intellisense
                 // running is simply dropped.
                 if (m_webServiceResult != null && (!m_webServiceResult.IsCompleted)) return;
                 if (s_Webservice != null)
+                {
+                    // Subscribed once: the handler from an earlier request is taken off first.
+                    s_Webservice.autocompleteDone -= new EventHandler(webServiceStream_WordCompletionDone);
                     s_Webservice.autocompleteDone += new EventHandler(webServiceStream_WordCompletionDone);
+                }
                 actualExecute(ls_url, filename, si_index);
             }
             catch (Exception)
@@ -371,7 +375,7 @@ namespace VelveFen.Cipher.Core.Intellisense
                     int sh_index = s_shortcutmap.ShortcutValues.IndexOf(l_array[0]);
                     if (sh_index >= 0)
                     {
-                        si_left_context_2 = si_left_context_2.Replace(l_array[0], s_shortcutmap.ShortcutKeys[sh_index]);
+                        si_left_context_2 = s_shortcutmap.ShortcutKeys[sh_index] + si_left_context_2.Substring(l_array[0].Length);
                     }
                 }
             }
@@ -408,23 +412,22 @@ namespace VelveFen.Cipher.Core.Intellisense
             string new_forced_regexstring = "";
             int j = 0;
             // After the third character, each non-underscore character is preceded by ".*" and
-            // underscores are dropped. For example "abc_d" becomes "abc.*d".
+            // underscores are dropped. For example "abc_d" becomes "abc.*d". Each character is
+            // escaped on its own, so regex metacharacters in ls_fragment stay literal.
             if (regexstring2.Contains("_"))
             {
                 foreach (char x in ls_fragment)
                 {
-                    // Uses the raw fragment characters, not the escaped ones, so regex
-                    // metacharacters in ls_fragment are not escaped on this path.
                     if ((regexstring2.Contains("_")) && j >= 3)
                     {
                         if (x != '_')
                         {
-                            new_forced_regexstring = new_forced_regexstring + ".*" + x;
+                            new_forced_regexstring = new_forced_regexstring + ".*" + Regex.Escape(x.ToString());
                         }
                     }
                     else
                     {
-                        new_forced_regexstring = new_forced_regexstring + x;
+                        new_forced_regexstring = new_forced_regexstring + Regex.Escape(x.ToString());
                     }
                     j++;
                 }
@@ -436,18 +439,18 @@ namespace VelveFen.Cipher.Core.Intellisense
 
             string new_regexstring2 = "";
             int i = 0;
-            foreach (char x in regexstring1)
+            foreach (char x in si_left_context_2)
             {
                 if ((regexstring1.Contains("_")) && i >= 3)
                 {
                     if (x != '_')
                     {
-                        new_regexstring2 = new_regexstring2 + ".*" + x;
+                        new_regexstring2 = new_regexstring2 + ".*" + Regex.Escape(x.ToString());
                     }
                 }
                 else
                 {
-                    new_regexstring2 = new_regexstring2 + x;
+                    new_regexstring2 = new_regexstring2 + Regex.Escape(x.ToString());
                 }
                 i++;
             }

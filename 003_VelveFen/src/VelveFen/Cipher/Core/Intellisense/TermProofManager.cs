@@ -120,9 +120,9 @@ namespace VelveFen.Cipher.Core.Intellisense
                         // Raised after every non-null reply, even an empty one. This lets
                         // listeners redraw once rs has been emptied.
                         refreshIntellisance();
-                        // Counts the accumulated set, not this reply. It can be true when this
-                        // call returned nothing but earlier calls did.
-                        return _rs.Count > 0;
+                        // Counts this reply, so an empty reply is false whatever earlier calls
+                        // returned.
+                        return rs.Count > 0;
                     }
                     else
                     {

@@ -36,6 +36,7 @@ namespace VelveFen.Cipher.Core.Resources
 			
 			// Any schema in the XML is ignored, so the typed dataset's own schema applies.
 			m_eltarioText.ReadXml (stream, XmlReadMode.IgnoreSchema);
+			stream.Close ();
 			m_translationService = translationService;
 		}
 		public ITranslationService TranslationService {
