@@ -26,7 +26,7 @@ namespace VelveFen.Tests
             TestSession.LogOut();
         }
 
-        static void Run(Action work)
+        internal static void Run(Action work)
         {
             failure = null;
             UiThread.Run(() =>
@@ -39,7 +39,7 @@ namespace VelveFen.Tests
         }
 
         /// <summary>Fills the next modal T once it shows, then presses OK (or whatever the fill set).</summary>
-        static void Answer<T>(Action<T> fill) where T : Form
+        internal static void Answer<T>(Action<T> fill) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
@@ -242,6 +242,19 @@ namespace VelveFen.Tests
                 Assert.Equal(DialogResult.None, reset("marsh-2"));
                 Assert.Equal("Password Mismatch", message);
                 Assert.Equal(DialogResult.OK, reset("marsh-1"));
+            });
+        }
+
+        [Fact]
+        public void AddProductNeedsTheVersionAndTagEvenWhenTheNameWasSetBeforeShowing()
+        {
+            Run(() =>
+            {
+                using (AddProductForm form = new AddProductForm { ProdName = "Fen Atlas" })
+                {
+                    form.Show();
+                    Assert.False(Find<Button>(form, b => b.Name == "btnOK").Enabled);
+                }
             });
         }
 

@@ -1,10 +1,12 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using VelveFen.Cipher.Commands;
 using VelveFen.Cipher.Core;
+using VelveFen.Cipher.Core.Controls;
 using VelveFen.Cipher.Core.Diagnostics;
 using VelveFen.Cipher.Core.Forms;
 using VelveFen.Cipher.Core.Resources;
@@ -29,6 +31,14 @@ namespace VelveFen.Tests
             Assert.Null(new ElevatePhraseCommand().Execute("house"));
             Assert.Null(new AutoDeleteSenseCommand().Execute("program"));
             Assert.Equal("", new BanPhraseCommand().Execute(""));
+            // a word too short for its keys is not recorded, and is no failure
+            string failure = null;
+            AdminTests.Run(() =>
+            {
+                AdminTests.Answer<Form>(f => failure = f.Text);
+                Assert.Null(new BanPhraseCommand().Execute("bank"));
+            });
+            Assert.Null(failure);
             Assert.Equal(new[]
             {
                 "r!river b!river bank!-2", "r!river ba!river bank!-2",
@@ -104,6 +114,22 @@ namespace VelveFen.Tests
             public string Last;
             public void ShowWarning(string message) { Last = message; }
             public void ShowMessage(string message) { Last = message; }
+        }
+
+        [Fact]
+        public void ListTipsOfARemovedListAreNoLongerActive()
+        {
+            UiThread.Run(() =>
+            {
+                using (Form form = new Form())
+                {
+                    TrackingToolTipWindow tips = new TrackingToolTipWindow(form.Handle);
+                    tips.AddTrackRectangle(form.Handle, form.ClientRectangle);
+                    tips.Activate(form.Handle, "the river bank", Point.Empty);
+                    tips.RemoveTrackRectangle(form.Handle);
+                    Assert.False(tips.IsActive(form.Handle));
+                }
+            });
         }
 
         [Fact]

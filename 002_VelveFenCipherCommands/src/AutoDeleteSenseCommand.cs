@@ -69,15 +69,16 @@ namespace VelveFen.Cipher.Commands
                     string directory = _commandMap.BaseDirectory() + "data\\";
                     // Opened in append mode, so earlier entries in new_entries.csv are kept and
                     // the file is created if absent.
-                    outfile = new System.IO.StreamWriter(directory + "new_entries.csv", true);
-
-                    foreach (string lA in localAddition)
+                    using (outfile = new System.IO.StreamWriter(directory + "new_entries.csv", true))
                     {
-                        // The "-!" prefix marks each line as a deletion entry.
-                        outfile.WriteLine("-!" + lA);
+                        foreach (string lA in localAddition)
+                        {
+                            // The "-!" prefix marks each line as a deletion entry.
+                            outfile.WriteLine("-!" + lA);
 
+                        }
+                        outfile.Close();
                     }
-                    outfile.Close();
                 }
 
 
@@ -111,7 +112,7 @@ namespace VelveFen.Cipher.Commands
             List<string> localAddition = new List<string>();
 
             //Split selection based on space
-            string[] selectedtextarray = selectedText.Trim().Split();
+            string[] selectedtextarray = selectedText.Trim().Split(new char[0], StringSplitOptions.RemoveEmptyEntries);
 
             //Trim The selected text
             selectedText = selectedText.Trim();
@@ -128,7 +129,7 @@ namespace VelveFen.Cipher.Commands
             if (selectedtextarray.Length > 1)
             {
                 // Everything after the first space, i.e. all words but the first.
-                variable = selectedText.Substring(selectedText.IndexOf(" ") + 1);
+                variable = selectedText.Substring(selectedText.IndexOf(" ") + 1).TrimStart();
             }
             else
             {

@@ -47,16 +47,20 @@ namespace VelveFen.Cipher.Commands
                 ArrayList localAddition = new ArrayList();
 
                 // Any inner space selects the two word form; otherwise three prefix keys are built
-                // from the single word.
+                // from a single word of five or more letters.
                 if (text_copy.Contains(" "))
                 {
-                    selectedtextarray = text_copy.Split();
+                    selectedtextarray = text_copy.Split(new char[0], StringSplitOptions.RemoveEmptyEntries);
                     // Example: "la est" gives "la e!la est!-2" and "la es!la est!-2". The -2 is
-                    // the value this command writes for banned entries.
-                    localAddition.Add(selectedtextarray[0] + " " + selectedtextarray[1].Substring(0, 1) + "!" + text_copy + "!" + "-2");
-                    localAddition.Add(selectedtextarray[0] + " " + selectedtextarray[1].Substring(0, 2) + "!" + text_copy + "!" + "-2");
+                    // the value this command writes for banned entries. A second word needs two
+                    // letters for its keys.
+                    if (selectedtextarray[1].Length >= 2)
+                    {
+                        localAddition.Add(selectedtextarray[0] + " " + selectedtextarray[1].Substring(0, 1) + "!" + text_copy + "!" + "-2");
+                        localAddition.Add(selectedtextarray[0] + " " + selectedtextarray[1].Substring(0, 2) + "!" + text_copy + "!" + "-2");
+                    }
                 }
-                else
+                else if (text_copy.Length >= 5)
                 {
                     // Example: "verity" gives keys "ver", "veri" and "verit".
                     localAddition.Add(text_copy.Substring(0, 3) + "!" + text_copy + "!" + "-2");
@@ -67,19 +71,21 @@ namespace VelveFen.Cipher.Commands
                 System.IO.StreamWriter outfile;
                 // The path is based on the application base directory, not on the command map.
                 string directory = System.AppDomain.CurrentDomain.BaseDirectory + "data\\";
-                outfile = new System.IO.StreamWriter(directory + "new_entries.csv", true); ;
-                foreach (String lA in localAddition)
+                using (outfile = new System.IO.StreamWriter(directory + "new_entries.csv", true))
                 {
-                    // The "r!" prefix marks each line as a banned entry.
-                    outfile.WriteLine("r!" + lA);
+                    foreach (String lA in localAddition)
+                    {
+                        // The "r!" prefix marks each line as a banned entry.
+                        outfile.WriteLine("r!" + lA);
 
+                    }
+                    outfile.Close();
                 }
-                outfile.Close();
 
             }
             catch (Exception e)
             {
-                // Any failure, including an index error on short words, ends here and is shown to
+                // Any failure, such as a file that cannot be written, ends here and is shown to
                 // the user.
                 MessageBox.Show("Your Ban Text Request Failed. Reason : " + e.Message);
             }

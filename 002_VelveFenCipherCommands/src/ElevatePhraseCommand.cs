@@ -48,7 +48,7 @@ namespace VelveFen.Cipher.Commands
 
                 if (text_copy.Contains(" "))
                 {
-                    selectedtextarray = text_copy.Split();
+                    selectedtextarray = text_copy.Split(new char[0], StringSplitOptions.RemoveEmptyEntries);
                     // Two word entries are only built when the second word has more than two
                     // letters.
                     if (selectedtextarray[1].Length > 2)
@@ -68,16 +68,18 @@ namespace VelveFen.Cipher.Commands
                 }
                 System.IO.StreamWriter outfile;
                 string directory = System.AppDomain.CurrentDomain.BaseDirectory + "data\\";
-                outfile = new System.IO.StreamWriter(directory + "new_entries.csv", true); ;
-                foreach (String lA in localAddition)
+                using (outfile = new System.IO.StreamWriter(directory + "new_entries.csv", true))
                 {
-                    // The "e!" prefix marks each line as an elevated entry.
-                    outfile.WriteLine("e!" + lA);
+                    foreach (String lA in localAddition)
+                    {
+                        // The "e!" prefix marks each line as an elevated entry.
+                        outfile.WriteLine("e!" + lA);
 
+                    }
+                    // When no entries were built the file is still opened and closed, with nothing
+                    // written.
+                    outfile.Close();
                 }
-                // When no entries were built the file is still opened and closed, with nothing
-                // written.
-                outfile.Close();
 
             }
             catch (Exception e)

@@ -87,8 +87,9 @@ namespace VelveFen.Cipher.Commands
                 wrequest.Credentials = new System.Net.NetworkCredential(_commandMap.MachineKey, _commandMap.Common); 
                 
                 
-                // Only the request matters; the response is not read.
+                // Only the request matters; the response is closed unread.
                 System.Net.HttpWebResponse wresponse = (System.Net.HttpWebResponse)wrequest.GetResponse();
+                wresponse.Close();
             }
             catch (Exception e)
             {

@@ -34,7 +34,7 @@ namespace VelveFen.Cipher.Commands {
       EltarioServiceProvider serviceProvider = serviceManager.ServiceProvider;//Get the service provider.
       IWordMeaningService wms = serviceProvider.GetService(typeof(IWordMeaningService)) as IWordMeaningService;
       // Every "EN" meaning of the text is marked high confidence. Any exception, including one
-      // from a missing service, is discarded, so the command always returns empty.
+      // from a missing service, is passed on to the caller, which reports it.
       try {
           MeaningInfo[] infoArray = wms.GetAllMeanings(selectedText, "EN");
           foreach (MeaningInfo info in infoArray) {
@@ -42,6 +42,7 @@ namespace VelveFen.Cipher.Commands {
           }
       }
       catch (System.Exception) {
+        throw;
       }
       return string.Empty;
     }

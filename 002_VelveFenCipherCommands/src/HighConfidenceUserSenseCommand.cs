@@ -39,8 +39,7 @@ namespace VelveFen.Cipher.Commands
 
             IWordMeaningService meaningService = serviceProvider.GetService(typeof(IWordMeaningService)) as IWordMeaningService;
 
-            // Errors from lookup or marking are swallowed, so the command always returns an empty
-            // string.
+            // Errors from lookup or marking are passed on to the caller, which reports them.
             try
             {
                 // The second argument is passed as an empty string.
@@ -53,6 +52,7 @@ namespace VelveFen.Cipher.Commands
             }
             catch (Exception )
             {
+                throw;
             }
 
             return string.Empty;

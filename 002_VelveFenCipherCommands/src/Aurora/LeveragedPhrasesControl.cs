@@ -119,7 +119,8 @@ namespace VelveFen.Cipher.Core.Forms
 		private void lstLeveragablePhrases_SelectedIndexChanged( object sender, EventArgs e )
 		{
 			// The choice is stored on the parsed phrase so it is restored when that phrase is
-			// selected again.
+			// selected again. With no parsed phrase selected there is nothing to store it on.
+			if( SelectedParsedPhrase == null ) return;
 			SelectedParsedPhrase.SelectedLeveragablePhraseIndex = lstLeveragablePhrases.SelectedIndex;
 		}
 
@@ -212,15 +213,18 @@ namespace VelveFen.Cipher.Core.Forms
 		{
 			if( item == null ) return;
 
+			// The stored choice is read first: clearing and binding change the selection, and the
+			// change handler stores that on the item.
+			int selectedIndex = item.SelectedLeveragablePhraseIndex;
 			// Clearing first drops the previous phrase's list and selection before the new list is
 			// bound.
 			this.lstLeveragablePhrases.DataSource = null;
 			this.lstLeveragablePhrases.DisplayMember = "PhraseText";
 			this.lstLeveragablePhrases.DataSource = item.LeveragablePhrases;
 			// A negative index means no stored choice, so the default selection is kept.
-			if ( item.SelectedLeveragablePhraseIndex >= 0 )
+			if ( selectedIndex >= 0 )
 			{
-				this.lstLeveragablePhrases.SelectedIndex = item.SelectedLeveragablePhraseIndex;
+				this.lstLeveragablePhrases.SelectedIndex = selectedIndex;
 			}
 		}
 		#endregion

@@ -193,8 +193,13 @@ namespace VelveFen.Cipher.Commands.Forms
             DoMaintenance();
         }
 
+        /// <summary>
+        /// The boxes report hidden until the form shows, so OK is checked again once they are
+        /// visible, after any values set before showing.
+        /// </summary>
         private void AddProductForm_Load(object sender, System.EventArgs e)
         {
+            DoMaintenance();
         }
         public string ProdName
         {

@@ -179,10 +179,12 @@ namespace VelveFen.Cipher.Commands.Forms {
             removeMenuItem.Enabled = false;
             activateMenuItem.Enabled = false;
             deactivateMenuItem.Enabled = false;
-            // Requires a product to be selected in the master list.
-            nameId n = (nameId) masterItem;
-            int prodId = n.id;
-            rights = m_termService.rights_to_product(ServiceProvider.ServiceProvider.SessionInfo.SessionID, prodId);
+            // The product rights apply only while a product is selected in the master list.
+            if(masterItem != null) {
+                nameId n = (nameId) masterItem;
+                int prodId = n.id;
+                rights = m_termService.rights_to_product(ServiceProvider.ServiceProvider.SessionInfo.SessionID, prodId);
+            }
             
             if(ServiceProvider.HasSession && aSelectedItem != null){
                 int domain = Convert.ToInt32(aSelectedItem.SubItems[1].Text);

@@ -1038,6 +1038,8 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
             lv.Items.Clear();
 
             ArrayList syncList = new ArrayList();
+            // The results as given, before a math label is added, for the duplicate check.
+            ArrayList shownList = new ArrayList();
 
             bool mathActive = false;
             String preDefinedList = "";
@@ -1087,8 +1089,9 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
                         strResult = strResult.Substring(subPart + 1);
                     }
 
-                    if (syncList.IndexOf(strResult.Trim()) < 0)
+                    if (shownList.IndexOf(strResult.Trim()) < 0)
                     {
+                        shownList.Add(strResult.Trim());
                         if (strResult.StartsWith(@"'") || strResult.Contains(" "+"'"))
                         {
                             mathActive = true;

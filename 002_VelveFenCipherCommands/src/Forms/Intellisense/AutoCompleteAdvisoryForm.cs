@@ -99,6 +99,11 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
             {
                 this.components.Dispose();
             }
+            // The fade timer is not in components, so it is stopped and released here.
+            if (disposing)
+            {
+                this.timer1.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -81,8 +81,8 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         }
 
         /// <summary>
-        /// Height comes from wrapping the text at the form width, plus 5 pixels that leave room for
-        /// the separator line.
+        /// Height comes from wrapping the text at the list's client width, which DrawItem's bounds
+        /// have, plus 5 pixels that leave room for the separator line.
         /// </summary>
         private void listBox1_MeasureItem(object sender, MeasureItemEventArgs e)
         {
@@ -93,7 +93,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
                 return;
 
             Graphics graphics = this.CreateGraphics();
-            SizeF size = graphics.MeasureString(brokenItemText(e.Index), this.Font, this.Width);
+            SizeF size = graphics.MeasureString(brokenItemText(e.Index), this.Font, listBox1.ClientSize.Width);
             e.ItemWidth = (int)size.Width;	// Sets the width of the item
             e.ItemHeight = (int)size.Height + 5;	// Sets the height of the item
             graphics.Dispose();
@@ -117,12 +117,13 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
             if (e.Index >= listBox1.Items.Count)
                 return;
 
-            Brush backgroundBrush = new System.Drawing.SolidBrush(listBox1.BackColor);
+            bool selected = (e.State & DrawItemState.Selected) == DrawItemState.Selected;
+            Brush backgroundBrush = new System.Drawing.SolidBrush(selected ? SystemColors.Highlight : listBox1.BackColor);
             e.Graphics.FillRectangle(backgroundBrush, e.Bounds);
             backgroundBrush.Dispose();
 
 
-            Brush textBrush = new System.Drawing.SolidBrush(this.ForeColor);
+            Brush textBrush = new System.Drawing.SolidBrush(selected ? SystemColors.HighlightText : this.ForeColor);
             e.Graphics.DrawString(brokenItemText(e.Index), this.Font, textBrush, e.Bounds, StringFormat.GenericDefault);
             textBrush.Dispose();
 
@@ -140,15 +141,17 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         /// <summary>
         /// OwnerDrawVariable heights are measured only when items are added, so re-adding every
         /// item makes them wrap to the new width. BeginUpdate and EndUpdate keep this to one
-        /// repaint.
+        /// repaint, and the selection is put back after.
         /// </summary>
         private void listBox1_Resize(object sender, System.EventArgs e)
         {
             object[] objs = new object[listBox1.Items.Count];
             listBox1.Items.CopyTo(objs, 0);
+            int selectedIndex = listBox1.SelectedIndex;
             this.listBox1.BeginUpdate();
             this.listBox1.Items.Clear();
             this.listBox1.Items.AddRange(objs);
+            this.listBox1.SelectedIndex = selectedIndex;
             this.listBox1.EndUpdate();
         }
 

@@ -103,6 +103,8 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 				if (components != null) {
 					components.Dispose();
 				}
+				// The fade timer is not in components, so it is stopped and released here.
+				fadeTimer.Dispose();
 			}
 			base.Dispose(disposing);
 		}

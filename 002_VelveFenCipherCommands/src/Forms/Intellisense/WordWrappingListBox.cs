@@ -91,8 +91,8 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 		}
 
 		/// <summary>
-		/// Height is measured on the same prefixed text DrawItem paints, wrapped to the control
-		/// width, so long entries get taller rows.
+		/// Height is measured on the same prefixed text DrawItem paints, wrapped to the list's
+		/// client width that DrawItem's bounds have, so long entries get taller rows.
 		/// </summary>
 		private void listBox1_MeasureItem( object sender, System.Windows.Forms.MeasureItemEventArgs e ) {
 			// Out-of-range indexes are left at the default ItemHeight of 26.
@@ -101,7 +101,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 			}
 
 			Graphics g = this.CreateGraphics();			
-			SizeF measuredSizeRtf = g.MeasureString( getIndexText( e.Index ), this.Font, this.Width );
+			SizeF measuredSizeRtf = g.MeasureString( getIndexText( e.Index ), this.Font, listBox1.ClientSize.Width );
 			int itemWidth = (int)measuredSizeRtf.Width;
 			// 5 extra pixels leave room for the separator line DrawItem draws 2 pixels above the
 			// row bottom.
@@ -150,15 +150,20 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 		#region: resize
 		/// <summary>
 		/// With OwnerDrawVariable, row heights are measured only when items are added, so items are
-		/// re-added after a resize to rewrap at the new width.
+		/// re-added after a resize to rewrap at the new width. The selection is put back without
+		/// raising SelectedIndexChanged, since it does not change.
 		/// </summary>
 		private void listBox1_Resize(object sender, System.EventArgs e) {
 			object[] itemArray = new object[listBox1.Items.Count];
 			listBox1.Items.CopyTo( itemArray, 0 );
+			int selectedIndex = listBox1.SelectedIndex;
+			listBox1.SelectedIndexChanged -= new System.EventHandler(this.listBox1_SelectedIndexChanged);
 			listBox1.BeginUpdate();
 			listBox1.Items.Clear();
 			listBox1.Items.AddRange( itemArray );
+			listBox1.SelectedIndex = selectedIndex;
 			listBox1.EndUpdate();
+			listBox1.SelectedIndexChanged += new System.EventHandler(this.listBox1_SelectedIndexChanged);
 		}
 		#endregion
 
