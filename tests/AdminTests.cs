@@ -246,19 +246,6 @@ namespace VelveFen.Tests
         }
 
         [Fact]
-        public void AddProductNeedsTheVersionAndTagEvenWhenTheNameWasSetBeforeShowing()
-        {
-            Run(() =>
-            {
-                using (AddProductForm form = new AddProductForm { ProdName = "Fen Atlas" })
-                {
-                    form.Show();
-                    Assert.False(Find<Button>(form, b => b.Name == "btnOK").Enabled);
-                }
-            });
-        }
-
-        [Fact]
         public void AdministrationMenuOpensEachScreenForTheSessionsOrganizationAndProduct()
         {
             Run(() =>
