@@ -298,9 +298,7 @@ namespace VelveFen.Structures
       // The ArrayList has capacity but no elements, so ToArray returns a zero-length array.
       // langOverrides is therefore non-null but empty after this constructor, whatever
       // _maxLanguageCount is.
-      ArrayList a = new ArrayList(_maxLanguageCount);
-      langOverride[] array = (langOverride[])a.ToArray(typeof(langOverride));
-      this.langOverrides = array;
+      this.langOverrides = (langOverride[])new ArrayList(_maxLanguageCount).ToArray(typeof(langOverride));
     }
   }
 
