@@ -23,9 +23,9 @@ namespace VelveFen.Equations
         void LoadLatexTx()
         {
             // The table is resolved against the process's current directory.
-            string var = Path.Combine(Environment.CurrentDirectory, "latextx.txt");
+            string tablePath = Path.Combine(Environment.CurrentDirectory, "latextx.txt");
 
-            using (StreamReader strDataIn = new StreamReader(File.OpenRead(var)))
+            using (StreamReader strDataIn = new StreamReader(File.OpenRead(tablePath)))
             {
             while (strDataIn.EndOfStream == false) {
 
