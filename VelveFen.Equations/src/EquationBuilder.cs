@@ -7,10 +7,10 @@ namespace VelveFen.Equations
 {
     public class EquationBuilder
     {
-        ArrayList wl = new ArrayList();
+        ArrayList latexKeys = new ArrayList();
         /// <summary>
         /// This list is static and gets one entry per file line for every instance constructed,
-        /// while wl belongs to the instance.
+        /// while latexKeys belongs to the instance.
         /// </summary>
         static ArrayList latextx = new ArrayList();
        
@@ -33,7 +33,7 @@ namespace VelveFen.Equations
 
             string[] contents = strLine.Split(',');
 
-            wl.Add(contents[0]);
+            latexKeys.Add(contents[0]);
 
             // Lines without a comma map to an empty replacement. Tabs are trimmed only from the
             // replacement, not from the key.
@@ -145,7 +145,7 @@ namespace VelveFen.Equations
         {
             // Rows are applied in reverse file order, so later rows in latextx.txt are replaced
             // before earlier ones and can feed into them.
-            List<string> a = new List<string>(((string[])wl.ToArray(typeof(string))));
+            List<string> a = new List<string>(((string[])latexKeys.ToArray(typeof(string))));
             List<string> b = new List<string>(((string[])VelveFen.Equations.EquationBuilder.latextx.ToArray(typeof(string))));
 
             a.Reverse();
