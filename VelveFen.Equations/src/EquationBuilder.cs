@@ -77,13 +77,13 @@ namespace VelveFen.Equations
         {
             char open = '{';
             char close = '}';
-            bool woArguments = false;
+            bool innerBraceOpen = false;
 
-            string[] dup = new string[] { @"\frac{", @"\times{", @"\prod{", @"\tfrac{", @"\frac {", @"\tfrac {", @"\cfrac {", @"\cfrac{" };
+            string[] wrapCommands = new string[] { @"\frac{", @"\times{", @"\prod{", @"\tfrac{", @"\frac {", @"\tfrac {", @"\cfrac {", @"\cfrac{" };
             
             try
             {
-                foreach (string cmd in dup)
+                foreach (string cmd in wrapCommands)
                 {
                     int begin = str.IndexOf(cmd);
                     int end = str.IndexOf(cmd) + cmd.Length;
@@ -94,22 +94,22 @@ namespace VelveFen.Equations
                         {
                             int indexOfMatch = 0;
 
-                            string displayed = str.Substring(end);
+                            string rest = str.Substring(end);
 
-                            for (int idx = 0; idx < displayed.Length; idx++)
+                            for (int idx = 0; idx < rest.Length; idx++)
                             {
-                                char stack = displayed[idx];
-                                if (stack == open)
-                                    woArguments = true;
+                                char ch = rest[idx];
+                                if (ch == open)
+                                    innerBraceOpen = true;
 
                                 // A closing brace with no open inner brace ends the first
                                 // argument. Only one level of inner braces is tracked.
-                                if (stack == close && woArguments == false) //wo-arguments
+                                if (ch == close && innerBraceOpen == false) //wo-arguments
                                     break;
 
-                                if (stack == close)
-                                    if (woArguments == true)
-                                        woArguments = false;
+                                if (ch == close)
+                                    if (innerBraceOpen == true)
+                                        innerBraceOpen = false;
 
                                 indexOfMatch++;
                             }
