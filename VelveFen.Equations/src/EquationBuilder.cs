@@ -145,17 +145,17 @@ namespace VelveFen.Equations
         {
             // Rows are applied in reverse file order, so later rows in latextx.txt are replaced
             // before earlier ones and can feed into them.
-            List<string> a = new List<string>(((string[])latexKeys.ToArray(typeof(string))));
-            List<string> b = new List<string>(((string[])VelveFen.Equations.EquationBuilder.latextx.ToArray(typeof(string))));
+            List<string> keys = new List<string>(((string[])latexKeys.ToArray(typeof(string))));
+            List<string> replacements = new List<string>(((string[])VelveFen.Equations.EquationBuilder.latextx.ToArray(typeof(string))));
 
-            a.Reverse();
-            b.Reverse();
+            keys.Reverse();
+            replacements.Reverse();
 
             int i = 0;
 
-            foreach (string orig in a.ToArray())
+            foreach (string orig in keys.ToArray())
             {
-                str = str.Replace(orig, b[i]);
+                str = str.Replace(orig, replacements[i]);
                 i++;
             }
 
