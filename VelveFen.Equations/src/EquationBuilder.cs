@@ -173,12 +173,12 @@ namespace VelveFen.Equations
 
         private string removeUselessTokens_strip(string str, string[] tokens, string[] replacement)
         {
-            int ij = 0;
+            int i = 0;
 
             foreach (string token in tokens)
             {
-                str = str.Replace(token, replacement[ij]);
-                ij++;
+                str = str.Replace(token, replacement[i]);
+                i++;
             }
 
             return str;
