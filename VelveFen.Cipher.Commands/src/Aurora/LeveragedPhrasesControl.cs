@@ -103,7 +103,7 @@ namespace VelveFen.Cipher.Core.Forms
 		/// SelectedIndexChanged would not fire. IndexFromPoint returns -1 over empty space below
 		/// the items.
 		/// </summary>
-		private void lstParsedPhrASES_MouseDown( object sender, MouseEventArgs e )
+		private void lstParsedPhrases_MouseDown( object sender, MouseEventArgs e )
 		{
 			if( e.Button != MouseButtons.Left ) return;
 			int index = this.lstParsedPhrases.IndexFromPoint( e.X, e.Y );
@@ -149,7 +149,7 @@ namespace VelveFen.Cipher.Core.Forms
 			this.lstParsedPhrases.Name = "lstParsedPhrases";
 			this.lstParsedPhrases.Size = new System.Drawing.Size(364, 108);
 			this.lstParsedPhrases.TabIndex = 0;
-			this.lstParsedPhrases.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lstParsedPhrASES_MouseDown);
+			this.lstParsedPhrases.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lstParsedPhrases_MouseDown);
 			this.lstParsedPhrases.SelectedIndexChanged += new System.EventHandler(this.OnSelectedParsedPhraseChanged);
 			// 
 			// lstLeveragablePhrases
