@@ -79,8 +79,8 @@ namespace VelveFen.Cipher.Commands {
             this.Name = "ShowMeaningForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Precise Writer - [Show Meaning]";
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ShowMeaningControl_KeyDown);
-            this.Deactivate += new System.EventHandler(this.ShowMeaningControl_Deactivate);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ShowMeaningForm_KeyDown);
+            this.Deactivate += new System.EventHandler(this.ShowMeaningForm_Deactivate);
             this.Controls.SetChildIndex(this.showMeaningControl, 0);
             this.Controls.SetChildIndex(this.btnOk, 0);
             this.Controls.SetChildIndex(this.btnCancel, 0);
@@ -90,7 +90,7 @@ namespace VelveFen.Cipher.Commands {
         /// <summary>
         /// KeyPreview is on, so the form sees Escape even while the text box has focus.
         /// </summary>
-        private void ShowMeaningControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
+        private void ShowMeaningForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
             if(e.KeyCode == Keys.Escape) {
                 Close();
                 e.Handled = true;
@@ -101,7 +101,7 @@ namespace VelveFen.Cipher.Commands {
         /// Skipped in design mode so the form is not closed while it is being edited. At run time,
         /// switching away closes it with OK.
         /// </summary>
-        private void ShowMeaningControl_Deactivate(object sender, System.EventArgs e) {
+        private void ShowMeaningForm_Deactivate(object sender, System.EventArgs e) {
             if(DesignMode)
                 return;
             Close();
