@@ -40,17 +40,16 @@ namespace VelveFen.Cipher.Commands
 			EltarioServiceProvider serviceProvider = serviceManager.ServiceProvider;
 			IEltarioTextService textService = serviceProvider.GetService(typeof(IEltarioTextService)) as IEltarioTextService;
 
-            // The variable name is shared with the recognize command, but this holds the
-            // translated text.
-            string recognizedText = textService.AutoTranslate(selectedText);
-            bool hasRecognizedText = recognizedText != null && recognizedText.Length != 0;
+            // Checked the same way as the recognized text in the recognize command.
+            string translatedText = textService.AutoTranslate(selectedText);
+            bool hasTranslatedText = translatedText != null && translatedText.Length != 0;
             // Ordinal comparison; output identical to the input counts as no change.
-            bool isChanged = recognizedText != selectedText;
+            bool isChanged = translatedText != selectedText;
             
 			// Callers get an empty string when there is nothing new to insert.
-			if (hasRecognizedText && isChanged)
+			if (hasTranslatedText && isChanged)
             {
-                return recognizedText;
+                return translatedText;
             }
             else
             {
