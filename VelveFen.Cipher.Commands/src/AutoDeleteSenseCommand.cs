@@ -121,7 +121,7 @@ namespace VelveFen.Cipher.Commands
             int numt = -1;
 
             //See if its an alias
-            int idb = _commandMap.ShortcutValues.IndexOf(selectedtextarray[0]);
+            int shortcutIndex = _commandMap.ShortcutValues.IndexOf(selectedtextarray[0]);
             // Replaced by the shortcut key when the first word is a known shortcut value.
             string shortname = "";
             string variable = "";
@@ -137,9 +137,9 @@ namespace VelveFen.Cipher.Commands
             }
 
             //If its a valid shortcut without a period at the end change the shortname.
-            if (idb >= 0 && (!selectedtextarray[0].EndsWith(".")))
+            if (shortcutIndex >= 0 && (!selectedtextarray[0].EndsWith(".")))
             {
-                shortname = _commandMap.ShortcutKeys[idb];
+                shortname = _commandMap.ShortcutKeys[shortcutIndex];
 
             }
             else
@@ -192,7 +192,7 @@ namespace VelveFen.Cipher.Commands
                 localAddition.Add(shortname + " " + selectedtextarray[1].Substring(0, 2) + "!" + variable + "!" + numt.ToString());
             }
             // e.g  term but not of the shortcut verity
-            if (selectedtextarray.Length == 1 && idb == -1 && shortname.Length >= 5)
+            if (selectedtextarray.Length == 1 && shortcutIndex == -1 && shortname.Length >= 5)
             {
                 // A single non-shortcut word of five or more letters gets 3, 4 and 5 letter prefix
                 // keys; shorter words produce no entries.
