@@ -42,8 +42,7 @@ namespace VelveFen.Cipher.Commands
                 
                 try
                 {
-                    string text = textService.PredictEltarioText(selectedText);
-                    return text;
+                    return textService.PredictEltarioText(selectedText);
                 }
                 catch (SessionException)
                 {

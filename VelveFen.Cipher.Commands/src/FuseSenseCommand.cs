@@ -107,8 +107,7 @@ namespace VelveFen.Cipher.Commands
           System.Security.Cryptography.X509Certificates.X509Chain chain,
           System.Net.Security.SslPolicyErrors sslPolicyErrors)
         {
-            bool result = sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
-            return result;
+            return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
         }
 
         /// <summary>
