@@ -32,7 +32,7 @@ namespace VelveFen.Cipher.Commands {
             string replace;
             // The form is disposed once the modal call returns. Only the returned string is used
             // afterwards.
-            using (VelveFen.Cipher.Core.AbstractForms.ILeveragedPhrasesForm form = (VelveFen.Cipher.Core.AbstractForms.ILeveragedPhrasesForm)new VelveFen.Cipher.Core.Forms.LeveragedPhrasesForm()) {
+            using (VelveFen.Cipher.Core.AbstractForms.ILeveragedPhrasesForm form = new VelveFen.Cipher.Core.Forms.LeveragedPhrasesForm()) {
                 replace = uicService.PredictEltarioWithModalLeveragePhraseUI(selectedText, form);
                 
             }

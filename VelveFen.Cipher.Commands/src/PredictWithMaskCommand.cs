@@ -30,7 +30,7 @@ namespace VelveFen.Cipher.Commands {
 
             // Both returns sit inside the using block, so the mask form is disposed on either
             // path.
-            using (VelveFen.Cipher.Core.AbstractForms.IMaskForm form = (VelveFen.Cipher.Core.AbstractForms.IMaskForm)new VelveFen.Cipher.Core.Forms.MaskForm()) {
+            using (VelveFen.Cipher.Core.AbstractForms.IMaskForm form = new VelveFen.Cipher.Core.Forms.MaskForm()) {
                 string replace = uicService.PredictEltarioWithModalMaskUI(selectedText, form);
     
             // Check to see if we have a response
