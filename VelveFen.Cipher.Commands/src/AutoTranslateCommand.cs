@@ -40,7 +40,6 @@ namespace VelveFen.Cipher.Commands
 			EltarioServiceProvider serviceProvider = serviceManager.ServiceProvider;
 			IEltarioTextService textService = serviceProvider.GetService(typeof(IEltarioTextService)) as IEltarioTextService;
 
-            // Checked the same way as the recognized text in the recognize command.
             string translatedText = textService.AutoTranslate(selectedText);
             bool hasTranslatedText = translatedText != null && translatedText.Length != 0;
             // Ordinal comparison; output identical to the input counts as no change.
