@@ -50,13 +50,13 @@ namespace VelveFen.Cipher.Core.Intellisense
 			int rl = toText.Length - m_autocompletestr.Length;
 			int sl = acr.toText.Length - acr.m_autocompletestr.Length;
 		
-			int gah = rl.CompareTo(sl);
+			int comparison = rl.CompareTo(sl);
 			// This tie-break repeats the same comparison, so equal lengths still compare as 0.
-			if (gah == 0)
+			if (comparison == 0)
 			{
-				gah = rl.CompareTo(sl);
+				comparison = rl.CompareTo(sl);
 			}
-			return gah;
+			return comparison;
 		}
 		int m_index;
 		public int Index
