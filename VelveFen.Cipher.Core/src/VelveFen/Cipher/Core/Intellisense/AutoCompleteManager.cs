@@ -994,25 +994,25 @@ namespace VelveFen.Cipher.Core.Intellisense
                     foreach (string word in info)
                     {
                         tword = word.Trim();
-                        var post_rain = tword.Split(splitfromlet);
+                        var fields = tword.Split(splitfromlet);
 
                         // Expects lines of the form "text|count"; any other line is skipped.
-                        if (post_rain.Length == 2)
+                        if (fields.Length == 2)
                         {
                             // The count on the first valid line overwrites Occurs on every
                             // candidate already stored.
                             if (!atflag)
                             {
-                                atoccurs = Convert.ToInt32(post_rain[1]);
+                                atoccurs = Convert.ToInt32(fields[1]);
                                 foreach (AutoCompleteResult result in s_results)
                                     result.Occurs = atoccurs;
 
                                 atflag = true;
                             }
-                            AutoCompleteResult datastream;
+                            AutoCompleteResult candidate;
                             if (tword.StartsWith(s_last_word))
                             {
-                                datastream = new AutoCompleteResult(counter1, "Noun", post_rain[0], post_rain[0], "", 1, 1, s_last_word, Convert.ToInt32(post_rain[1]), 10);
+                                candidate = new AutoCompleteResult(counter1, "Noun", fields[0], fields[0], "", 1, 1, s_last_word, Convert.ToInt32(fields[1]), 10);
                             }
                             else
                                 if (s_last_word.Contains(" "))
@@ -1020,13 +1020,13 @@ namespace VelveFen.Cipher.Core.Intellisense
                                     // When s_last_word holds several words and the line does not
                                     // start with it, the second word becomes the completion
                                     // string.
-                                    datastream = new AutoCompleteResult(counter1, "Noun", post_rain[0], post_rain[0], "", 1, 1, s_last_word.Split(null)[1], Convert.ToInt32(post_rain[1]), 10);
+                                    candidate = new AutoCompleteResult(counter1, "Noun", fields[0], fields[0], "", 1, 1, s_last_word.Split(null)[1], Convert.ToInt32(fields[1]), 10);
                                 }
                                 else
                                 {
-                                    datastream = new AutoCompleteResult(counter1, "Noun", post_rain[0], post_rain[0], "", 1, 1, s_last_word, Convert.ToInt32(post_rain[1]), 10);
+                                    candidate = new AutoCompleteResult(counter1, "Noun", fields[0], fields[0], "", 1, 1, s_last_word, Convert.ToInt32(fields[1]), 10);
                                 }
-                            s_results.Add(datastream);
+                            s_results.Add(candidate);
                             counter1++;
 
                         }
