@@ -471,15 +471,15 @@ namespace VelveFen.Cipher.Core.Intellisense
 
             foreach (AutoCompleteResult x in s_results)
             {
-                bool b_high_match = regex.IsMatch(x.ToText);
-                bool b_regex_match = highreg.IsMatch(x.ToText);
-                if (!b_regex_match && !b_high_match)
+                bool b_regex_match = regex.IsMatch(x.ToText);
+                bool b_high_match = highreg.IsMatch(x.ToText);
+                if (!b_high_match && !b_regex_match)
                 {
                     s_filteredresults.Remove(x.ToText);
                     continue;
                 }
 
-                if (b_regex_match || b_high_match)
+                if (b_high_match || b_regex_match)
                 {
                     s_filteredresults.Remove(x.ToText);
                     s_filteredresults.Add(x);
