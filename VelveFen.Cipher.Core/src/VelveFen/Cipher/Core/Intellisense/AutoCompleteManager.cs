@@ -56,10 +56,10 @@ namespace VelveFen.Cipher.Core.Intellisense
         private ICommandMap s_shortcutmap;
         private string s_last_word = "";
         private int s_auto_complete_count;
-        private string s_text_entry="";
+        private string s_mode="";
         public string Mode
         {
-            set { s_text_entry = value; }
+            set { s_mode = value; }
         }
         /// <summary>
         /// Set once a pass yields matches and reset before a new request, so ShownCount rises at
