@@ -41,7 +41,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         private IEltarioServiceManager s_serviceManager;
         private ArrayList s_holds = new ArrayList();
         /// <summary>
-        /// Records the first filtered candidate of each straightprocess call. need_m_s_crazy_check
+        /// Records the first filtered candidate of each straightprocess call. suggestionsCycling
         /// compares entries two calls apart in this list.
         /// </summary>
         private List<string> s_recenocomplete = new List<string>();
@@ -848,7 +848,7 @@ namespace VelveFen.Cipher.Core.Intellisense
             bool plain_fragment_single_check = false;
 
             
-            // Records the top candidate so that need_m_s_crazy_check can spot a repeating cycle.
+            // Records the top candidate so that suggestionsCycling can spot a repeating cycle.
             if (combostate) s_recenocomplete.Add(s_filteredresults.GetResult(0).ToText);
 
             if (s_last_word.Contains(" "))
@@ -874,7 +874,7 @@ namespace VelveFen.Cipher.Core.Intellisense
 
             // If the top candidate equals the one from two calls earlier, the suggestions are
             // cycling, so the stored results are ignored and a request is forced.
-            if (need_m_s_crazy_check())
+            if (suggestionsCycling())
             {                                                               
                 plain_fragment_count_3_or_more = true;
                 combostate = false;
@@ -920,7 +920,7 @@ namespace VelveFen.Cipher.Core.Intellisense
             }
             return last_word_last_word;
         }
-        private bool need_m_s_crazy_check()
+        private bool suggestionsCycling()
         {
 
             if (s_recenocomplete.Count >= 3)
