@@ -204,8 +204,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         {
             // Counts the pieces produced by splitting on single spaces, so "a  b" counts as 3 and
             // "" counts as 1.
-            int count = in_str.Split(' ').Length;
-            return count;
+            return in_str.Split(' ').Length;
         }
         private void actualExecute(string ls_url, string filename, string si_index)
         {
@@ -962,9 +961,8 @@ namespace VelveFen.Cipher.Core.Intellisense
         {
             if (AutoCompleteShow != null)
             {
-                AutoCompleteEventArg workert = new AutoCompleteEventArg(always, empty);
                 // The event is raised with a null sender, so handlers cannot rely on it.
-                AutoCompleteShow(null, workert);
+                AutoCompleteShow(null, new AutoCompleteEventArg(always, empty));
             }
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
