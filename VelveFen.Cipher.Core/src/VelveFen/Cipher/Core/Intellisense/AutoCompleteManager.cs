@@ -957,12 +957,12 @@ namespace VelveFen.Cipher.Core.Intellisense
                 else return false;
             }
         }
-        private void OnAutoCompleteShow(bool always, bool empty)
+        private void OnAutoCompleteShow(bool tooMany, bool empty)
         {
             if (AutoCompleteShow != null)
             {
                 // The event is raised with a null sender, so handlers cannot rely on it.
-                AutoCompleteShow(null, new AutoCompleteEventArg(always, empty));
+                AutoCompleteShow(null, new AutoCompleteEventArg(tooMany, empty));
             }
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
