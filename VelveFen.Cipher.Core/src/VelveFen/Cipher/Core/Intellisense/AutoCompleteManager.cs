@@ -825,7 +825,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         public string straightprocess(string new_frag, string last_word, string last_last_word, string 	sentence)
         {
             int prefix_frag_beginning = -1;
-            string last_word_last_word = new_frag;
+            string fragment = new_frag;
             int approxbytes = 0;
             if (last_word.Trim().Contains(" "))
             {
@@ -834,7 +834,7 @@ namespace VelveFen.Cipher.Core.Intellisense
             s_last_word = last_word + new_frag;
             // Filters the stored candidates against the new text before deciding whether a new
             // request is needed. The value passed as s_filter is ignored by that method.
-            this.webServiceStream_WordCompletionDone_2(last_word_last_word, s_last_word, sentence, s_filter, prefix_frag_beginning, 5, new_frag.Length + 1, approxbytes);
+            this.webServiceStream_WordCompletionDone_2(fragment, s_last_word, sentence, s_filter, prefix_frag_beginning, 5, new_frag.Length + 1, approxbytes);
             string plain_fragment = "";
             last_word = last_word.Trim();
             s_last_word = s_last_word.Trim();
@@ -917,7 +917,7 @@ namespace VelveFen.Cipher.Core.Intellisense
                     this.startwebservices(new_frag, s_last_word, sentence);
                 }
             }
-            return last_word_last_word;
+            return fragment;
         }
         private bool suggestionsCycling()
         {
