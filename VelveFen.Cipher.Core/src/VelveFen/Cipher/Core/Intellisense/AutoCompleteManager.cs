@@ -966,7 +966,7 @@ namespace VelveFen.Cipher.Core.Intellisense
             }
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
-        private void webServiceStream_WordCompletionDone(object o, EventArgs results)
+        private void webServiceStream_WordCompletionDone(object o, EventArgs e)
 		{
 			// A reply that arrives after clear() or after an earlier handled event is discarded.
 			if (m_webServiceResult == null) return;
