@@ -664,9 +664,9 @@ namespace VelveFen.Cipher.Core.Intellisense
                                         string single = ch.ToString();
 
                                         string regex_ex = this.regexEscape(single);
-                                        Regex o = new Regex(regex_ex);
+                                        Regex char_regex = new Regex(regex_ex);
 
-                                        Match m_pattern = o.Match(ls_last_ToText, startat);
+                                        Match m_pattern = char_regex.Match(ls_last_ToText, startat);
 
                                         if (m_pattern.Success)
                                         {
