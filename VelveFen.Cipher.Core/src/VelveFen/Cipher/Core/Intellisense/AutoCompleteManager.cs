@@ -663,8 +663,7 @@ namespace VelveFen.Cipher.Core.Intellisense
                                     {
                                         string single = ch.ToString();
 
-                                        string regex_ex = this.regexEscape(single);
-                                        Regex char_regex = new Regex(regex_ex);
+                                        Regex char_regex = new Regex(this.regexEscape(single));
 
                                         Match m_pattern = char_regex.Match(ls_last_ToText, startat);
 
