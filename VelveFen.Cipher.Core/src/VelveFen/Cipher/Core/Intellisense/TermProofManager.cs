@@ -26,12 +26,12 @@ namespace VelveFen.Cipher.Core.Intellisense
         /// Holds only the results of the most recent service call. It is cleared before each new
         /// result is added and read by getResult.
         /// </summary>
-        private TermProofResultSet rs = new TermProofResultSet();
+        private TermProofResultSet latestResults = new TermProofResultSet();
         /// <summary>
         /// Holds every result added since the last clear(), across all calls, and is exposed
         /// through Results. Only clear() empties it, so it keeps growing while the user types.
         /// </summary>
-        private TermProofResultSet _rs = new TermProofResultSet();
+        private TermProofResultSet _allResults = new TermProofResultSet();
         /// <summary>
         /// The last term sent to the service, with trailing spaces removed. Reset by clear().
         /// </summary>
@@ -63,7 +63,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         /// </summary>
         public TermProofResultSet Results
         {
-            get { return _rs;}
+            get { return _allResults;}
         }
 
         /// <summary>
@@ -102,8 +102,8 @@ namespace VelveFen.Cipher.Core.Intellisense
                     // the current session.
                     TermProofRecord[] result = _ws.termproof(sessionID, _currentProof, sentence);
                     // Cleared only after the call returns. If the call throws, the previous
-                    // results in rs stay in place.
-                    rs.Clear();
+                    // results in latestResults stay in place.
+                    latestResults.Clear();
                     // A null reply returns false with no refresh, so the display keeps whatever it
                     // showed before. An empty array still reaches the refresh below.
                     if (result != null)
@@ -112,17 +112,17 @@ namespace VelveFen.Cipher.Core.Intellisense
                         {
                             TermProofResult res = new TermProofResult(element.index.ToString(), element.partOfSpeech,
                                 element.text, element.action, element.toText, element.uniText, element.explanation);
-                            rs.Add(res);
+                            latestResults.Add(res);
                             // The same result object goes into both sets, so a change to it shows
                             // in both.
-                            _rs.Add(res);
+                            _allResults.Add(res);
                         }
                         // Raised after every non-null reply, even an empty one. This lets
-                        // listeners redraw once rs has been emptied.
+                        // listeners redraw once latestResults has been emptied.
                         refreshIntellisance();
                         // Counts this reply, so an empty reply is false whatever earlier calls
                         // returned.
-                        return rs.Count > 0;
+                        return latestResults.Count > 0;
                     }
                     else
                     {
@@ -212,7 +212,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         /// </summary>
         public TermProofResult getResult(int index)
         {
-            return rs.GetResult(index);
+            return latestResults.GetResult(index);
         }
 
         /// <summary>
@@ -221,8 +221,8 @@ namespace VelveFen.Cipher.Core.Intellisense
         /// </summary>
         public void clear()
         {
-            rs.Clear();
-	        _rs.Clear();
+            latestResults.Clear();
+	        _allResults.Clear();
 	        _currentProof ="";
 	        _operation="";
 	        // Raised last, so handlers see the empty state.
