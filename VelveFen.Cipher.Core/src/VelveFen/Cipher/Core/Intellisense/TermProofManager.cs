@@ -39,7 +39,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         /// <summary>
         /// The last term passed in, exactly as received, before trimming. Reset by clear().
         /// </summary>
-        private string _operation = "";
+        private string _lastTerm = "";
         /// <summary>
         /// Lookups are made with ArrayList.IndexOf, which compares with string.Equals. That
         /// comparison is ordinal and case-sensitive, so each casing of a word must be listed on its
@@ -84,7 +84,7 @@ namespace VelveFen.Cipher.Core.Intellisense
             {
                 // Records the term before any check or call, so even a failed or disabled lookup
                 // leaves it in place.
-                _operation = term;
+                _lastTerm = term;
                 // Only trailing spaces are removed. Tabs, punctuation and leading spaces are still
                 // sent. For example, "house  " is sent as "house", while "house." is sent
                 // unchanged.
@@ -224,7 +224,7 @@ namespace VelveFen.Cipher.Core.Intellisense
             latestResults.Clear();
 	        _allResults.Clear();
 	        _currentProof ="";
-	        _operation="";
+	        _lastTerm="";
 	        // Raised last, so handlers see the empty state.
 	        refreshIntellisance();
         }
