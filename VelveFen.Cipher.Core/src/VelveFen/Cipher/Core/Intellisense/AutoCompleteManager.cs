@@ -165,7 +165,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         {
             return true;
         }
-        private void startwebservices(string ls_url, string filename, string si_index)
+        private void startwebservices(string fragment, string last_word, string sentence)
         {
             try
             {
@@ -178,7 +178,7 @@ namespace VelveFen.Cipher.Core.Intellisense
                     s_Webservice.autocompleteDone -= new EventHandler(webServiceStream_WordCompletionDone);
                     s_Webservice.autocompleteDone += new EventHandler(webServiceStream_WordCompletionDone);
                 }
-                actualExecute(ls_url, filename, si_index);
+                actualExecute(fragment, last_word, sentence);
             }
             catch (Exception)
             {
@@ -206,11 +206,11 @@ namespace VelveFen.Cipher.Core.Intellisense
             // "" counts as 1.
             return in_str.Split(' ').Length;
         }
-        private void actualExecute(string ls_url, string filename, string si_index)
+        private void actualExecute(string fragment, string last_word, string sentence)
         {
             if (m_webServiceResult != null && (!m_webServiceResult.IsCompleted)) return;
 
-            m_webServiceResult = s_Webservice.beginautocomplete(ls_url, filename, si_index);
+            m_webServiceResult = s_Webservice.beginautocomplete(fragment, last_word, sentence);
         }
         private bool shortcutOrKeyCheck(string lastword)
         {
