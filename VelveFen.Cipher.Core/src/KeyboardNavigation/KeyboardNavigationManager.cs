@@ -26,7 +26,7 @@ namespace KeyboardNavigation
         /// </summary>
         private IKeyboardHookExt _hooks = HookFactory.CreateKeyboardHookExt();
         bool isActive = false;
-        bool m_enabled = false;
+        bool m_disabled = false;
         private bool m_selectorEnabled;
         internal KeyboardNavigationManager()
         {
@@ -78,11 +78,11 @@ namespace KeyboardNavigation
         public bool Enabled {
             get {
                 CheckDisposed();
-                return !m_enabled;
+                return !m_disabled;
             }
             set {
                 CheckDisposed();
-                m_enabled = !value;
+                m_disabled = !value;
             }
         }
 
@@ -123,7 +123,7 @@ namespace KeyboardNavigation
         [MethodImpl(MethodImplOptions.Synchronized)]
         void _hooks_KeyDown (object sender, KeyboardHookEventArgs e)
         {
-            if (m_enabled)
+            if (m_disabled)
                 return;
 
             // make sure it's not recursive...
