@@ -294,14 +294,14 @@ namespace Localization
 	/// </summary>
 	internal class LanguageChangeInfo
 	{
-		private int oldSessionID;
-		private int newSessionID;
+		private int oldLanguageID;
+		private int newLanguageID;
 		public LanguageChangeInfo(int oldLanguageID, int newLanguageID)
 		{
-			this.oldSessionID = oldLanguageID;
-			this.newSessionID = newLanguageID;
+			this.oldLanguageID = oldLanguageID;
+			this.newLanguageID = newLanguageID;
 		}
-		public int OldLanguageID { get { return this.oldSessionID; } }
-		public int NewLanguageID { get { return this.newSessionID; } }
+		public int OldLanguageID { get { return this.oldLanguageID; } }
+		public int NewLanguageID { get { return this.newLanguageID; } }
 	}
 }
