@@ -34,16 +34,16 @@ namespace Localization
 		{
 			InternationalizationTemplateInfo[] tplInfos = null;
 			// If the server returns null, this method returns null rather than an empty array.
-			var o = this.WebService.get_templates(this.SessionId, text);
-			if (o != null) {
+			var templates = this.WebService.get_templates(this.SessionId, text);
+			if (templates != null) {
 				// A single entry with a null name is how the server reports "no templates", so it
 				// is turned into an empty array.
-				if (o.Length == 1 && o[0].name == null) {
+				if (templates.Length == 1 && templates[0].name == null) {
 					return new InternationalizationTemplateInfo[0];
 				}
-				tplInfos = new InternationalizationTemplateInfo[o.Length];
-				for (int i=0; i<o.Length; ++i) {
-					var template = o[i];
+				tplInfos = new InternationalizationTemplateInfo[templates.Length];
+				for (int i=0; i<templates.Length; ++i) {
+					var template = templates[i];
 					tplInfos[i] = new InternationalizationTemplateInfo(
 						template.uniqueID,
 						template.name,
@@ -102,14 +102,14 @@ namespace Localization
 		{
 			Utility.ExceptionUtil.ThrowIfNullOrEmpty(text, "text");
 			InternationalizationTemplateInfo tplInfo = null;
-			var o = this.WebService.create_template(this.SessionId, text);
-			if (o != null) {
+			var template = this.WebService.create_template(this.SessionId, text);
+			if (template != null) {
 				tplInfo = new InternationalizationTemplateInfo(
-					o.uniqueID,
+					template.uniqueID,
 					templateName,
-					o.pivotLangID,
-					record != null ? record.Prefix : o.prefixComment,
-					record != null ? record.Postfix : o.postfixComment
+					template.pivotLangID,
+					record != null ? record.Prefix : template.prefixComment,
+					record != null ? record.Postfix : template.postfixComment
 					);
 				if (record != null) {
 					tplInfo.Overrides = new InternationalizationLanguageOverrideInfo[record.Overrides.Length];
@@ -117,12 +117,12 @@ namespace Localization
 						tplInfo.Overrides[i] = record.Overrides[i];
 					}
 				}
-				else if (o.langOverrides != null) {
-					tplInfo.Overrides = new InternationalizationLanguageOverrideInfo[o.langOverrides.Length];
+				else if (template.langOverrides != null) {
+					tplInfo.Overrides = new InternationalizationLanguageOverrideInfo[template.langOverrides.Length];
 					for (int i=0; i<tplInfo.Overrides.Length; ++i) {
 						tplInfo.Overrides[i] = new InternationalizationLanguageOverrideInfo(
-							o.langOverrides[i].toLangID,
-							o.langOverrides[i].@override
+							template.langOverrides[i].toLangID,
+							template.langOverrides[i].@override
 							);
 					}
 				}
