@@ -452,8 +452,8 @@ namespace Localization
             {
                 // Update the session.
                 int onBehalfOrganizationID = this.OnBehalfOrganizationID;
-                string prefix = this.WebService.get_product_prefix(SessionId, onBehalfOrganizationID);
-                string suffix = this.WebService.get_content_prefix(SessionId, onBehalfOrganizationID);
+                string productPrefix = this.WebService.get_product_prefix(SessionId, onBehalfOrganizationID);
+                string contentPrefix = this.WebService.get_content_prefix(SessionId, onBehalfOrganizationID);
                 // The argument order must match the service's update_session signature; the flags
                 // are sent as "Y" or "N" strings.
                 this.WebService.update_session(
@@ -472,8 +472,8 @@ namespace Localization
                     this.TermProofChar.ToString(),
                     this.TermProof ? "Y" : "N",
                     this.Threshold,
-                    prefix,
-                    suffix
+                    productPrefix,
+                    contentPrefix
                     );
 
                 // We've updated the session, we are in the clear
