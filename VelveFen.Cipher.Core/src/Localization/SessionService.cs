@@ -593,8 +593,8 @@ namespace Localization
                 do
                 {
                     handler = onEvent;
-                    ServiceChangedHandler value2 = (ServiceChangedHandler)Delegate.Combine(handler, value);
-                    onEvent = Interlocked.CompareExchange(ref this.NewSessionCreated, value2, handler);
+                    ServiceChangedHandler combined = (ServiceChangedHandler)Delegate.Combine(handler, value);
+                    onEvent = Interlocked.CompareExchange(ref this.NewSessionCreated, combined, handler);
 
                 } while ((object)onEvent != (object)handler);
 
@@ -607,8 +607,8 @@ namespace Localization
                 do
                 {
                     handler = onEvent;
-                    ServiceChangedHandler value2 = (ServiceChangedHandler)Delegate.Remove(handler, value);
-                    onEvent = Interlocked.CompareExchange(ref this.NewSessionCreated, value2, handler);
+                    ServiceChangedHandler remaining = (ServiceChangedHandler)Delegate.Remove(handler, value);
+                    onEvent = Interlocked.CompareExchange(ref this.NewSessionCreated, remaining, handler);
 
                 } while ((object)onEvent != (object)handler) ;
             }
