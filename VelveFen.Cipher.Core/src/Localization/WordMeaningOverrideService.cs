@@ -135,8 +135,7 @@ namespace Localization
 				throw new ArgumentNullException ( "overrideInfo" );
 			}
 
-            bool ret = WebService.delete_custom_override(SessionId, overrideInfo.ID);
-			return ret;
+            return WebService.delete_custom_override(SessionId, overrideInfo.ID);
 		}
 
         /// <summary>
@@ -152,14 +151,12 @@ namespace Localization
 				throw new ArgumentNullException ( "overrideInfo" );
 			}
 
-            bool ret = WebService.update_custom_override ( SessionId,
+            return WebService.update_custom_override ( SessionId,
 				overrideInfo.ID,
 				overrideInfo.OverrideText,
 				overrideInfo.OverrideTypeID,
 				overrideInfo.Tag,
 				overrideInfo.DomainID );
-
-			return ret;
 		}
 		#endregion
 	}

@@ -177,14 +177,11 @@ namespace Localization
 				throw new ArgumentNullException ( "meaning" );
 			}
 
-			bool ret;
-            ret = WebService.update_custom_meaning(SessionId, meaning.ID,
+            return WebService.update_custom_meaning(SessionId, meaning.ID,
 				meaning.Meaning,
 				meaning.DomainId,
 				meaning.IsGlossary,
 				meaning.Tag );
-
-			return ret;
 		}
 
 		/// <summary>
@@ -200,11 +197,7 @@ namespace Localization
 				throw new ArgumentNullException ( "meaning" );
 			}
 
-			bool ret;
-
-            ret = WebService.delete_custom_meaning ( SessionId, meaning.ID );
-
-			return ret;
+            return WebService.delete_custom_meaning ( SessionId, meaning.ID );
 		}
 
 		/// <summary>
