@@ -363,10 +363,10 @@ namespace Localization
 
 			for ( int ix = 0; ix < sessionSvc.DomainHierarchy.ids.Count; ix++ )
 			{
-				string val = ( string ) sessionSvc.DomainHierarchy.domainnames [ ix ];
-				int id = ( int ) sessionSvc.DomainHierarchy.productids [ ix ];
+				string domainName = ( string ) sessionSvc.DomainHierarchy.domainnames [ ix ];
+				int productID = ( int ) sessionSvc.DomainHierarchy.productids [ ix ];
 
-				if ( val == meaning.Domain && id == sessionSvc.ProductID )
+				if ( domainName == meaning.Domain && productID == sessionSvc.ProductID )
 				{
 					return ( ( int ) sessionSvc.DomainHierarchy.ids [ ix ] );				
 				}
