@@ -272,8 +272,7 @@ namespace CommandMapping {
                 return null;
             }
 
-            ICommand obj = CreateCommand(setting.Assembly, setting.Type);
-            return obj;
+            return CreateCommand(setting.Assembly, setting.Type);
         }
 
       
@@ -504,8 +503,7 @@ namespace CommandMapping {
         public string BaseDirectory()
         {
             // CreateCommand resolves command assembly names against this same folder.
-            string currdir = AppDomain.CurrentDomain.BaseDirectory;
-            return currdir;
+            return AppDomain.CurrentDomain.BaseDirectory;
         }
 
         /// <summary>
