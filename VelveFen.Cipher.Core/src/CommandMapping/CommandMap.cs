@@ -577,9 +577,9 @@ namespace CommandMapping {
         {
             // Opening characters placed before each code, split on '|': { [ ( < $ and a double
             // quote.
-            string cams = "{|[|(|<|$|\"";
+            string openers = "{|[|(|<|$|\"";
             // Closing characters placed after each code: comma, colon and >.
-            string colon = ",|:|>";
+            string closers = ",|:|>";
             // A missing or unreadable file throws to the caller.
             FileStream fs = File.OpenRead(file);
             StreamReader sr = new StreamReader(fs);
@@ -594,8 +594,8 @@ namespace CommandMapping {
                 // Only lines with exactly one comma are used. A value that itself contains a comma
                 // gives three or more items, and the line is skipped without notice.
                 string[] items = line.Split(',');
-                string[] symbols = cams.Split('|');
-                string[] symbolx = colon.Split('|');
+                string[] openingSymbols = openers.Split('|');
+                string[] closingSymbols = closers.Split('|');
 
                 // Example: "abs1,abs" adds abs1→abs, then abs1,→abs, abs1:→abs: and abs1>→abs>,
                 // then {abs1→{abs and likewise for [ ( < $ and a quote. That is ten entries in
@@ -617,7 +617,7 @@ namespace CommandMapping {
                         Debug.WriteLine(e.Message, this.GetType().FullName);
                     }
 
-                    foreach (string symbol in symbolx)
+                    foreach (string symbol in closingSymbols)
                     {//abs1<=> abs1:
                         try
                         {
@@ -630,7 +630,7 @@ namespace CommandMapping {
                             Debug.WriteLine(e.Message, this.GetType().FullName);
                         }
                     }
-                    foreach (string symbol in symbols)
+                    foreach (string symbol in openingSymbols)
                     {
                         //abs<=>{abs, {abs
                         try
