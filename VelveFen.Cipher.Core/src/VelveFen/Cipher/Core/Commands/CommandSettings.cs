@@ -112,7 +112,7 @@ namespace VelveFen.Cipher.Core.Commands {
 				int keystate = (int)Key;
 				// UnassignedKey is KeyCode (0x0000FFFF) ORed with Modifiers (0xFFFF0000), which
 				// gives 0xFFFFFFFF, that is -1 as an int. Any other key value counts as assigned.
-				return ! (keystate == (int)-1);
+				return ! (keystate == -1);
 			}
 		}
 
