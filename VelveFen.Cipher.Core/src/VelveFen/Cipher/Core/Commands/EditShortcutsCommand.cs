@@ -24,9 +24,9 @@ namespace VelveFen.Cipher.Core.Commands
         /// <returns>Always returns false.</returns>
         public override bool Execute()
         {
-            string machine = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             // The file sits in an PrinoRio folder under the user's local application data.
-            string file = Path.Combine(machine, "PrinoRio\\shortcutcodes.txt");
+            string file = Path.Combine(localAppData, "PrinoRio\\shortcutcodes.txt");
             // Opens the file with its associated program; a missing file or association throws
             // here.
             Process.Start(file);
