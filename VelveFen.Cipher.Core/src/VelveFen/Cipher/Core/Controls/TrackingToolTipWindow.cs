@@ -234,8 +234,7 @@ namespace VelveFen.Cipher.Core.Controls
 			{
 				Win32.Win32.Rect winRect = new Win32.Win32.Rect();
 				Win32.Win32.GetWindowRect( this.Handle, ref winRect );
-				Rectangle result = Win32.Win32.ToWinFormsRect( winRect );
-				return( result );
+				return( Win32.Win32.ToWinFormsRect( winRect ) );
 			}
 		}
 
