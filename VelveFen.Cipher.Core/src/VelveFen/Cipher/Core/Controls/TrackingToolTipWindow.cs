@@ -78,7 +78,7 @@ namespace VelveFen.Cipher.Core.Controls
 			// Only add new tools
 			if( !toolWindowsToTools.Contains( toolWindow ) )
 			{
-				// Build the toolItemStruct from the rectangle and the parentWindow handle
+				// Build the toolItemStruct from the rectangle and the toolWindow handle
 				int structSize = Marshal.SizeOf( typeof( ToolTipNative.ToolTipNative.ToolTipInfo ) );
 				ToolTipNative.ToolTipNative.ToolTipInfo toolItemStruct = GetToolInfo( toolWindow, trackRectangle, string.Empty );
 
@@ -344,10 +344,10 @@ namespace VelveFen.Cipher.Core.Controls
 		/// Gets the info struct that corresponds to the old interface style; this is
 		/// necessary for AddTrackRectangle and Track since they both need the same structure
 		/// </summary>
-		/// <param name="parentWindow">The parent window handle to attach the tooltip to</param>
+		/// <param name="toolWindow">The tool window handle to attach the tooltip to</param>
 		/// <param name="rect">The tracking rectangle</param>
 		/// <param name="infoTip">A valid info tip</param>
-		private ToolTipNative.ToolTipNative.ToolTipInfo GetToolInfo( IntPtr parentWindow, Rectangle rect, string infoTip )
+		private ToolTipNative.ToolTipNative.ToolTipInfo GetToolInfo( IntPtr toolWindow, Rectangle rect, string infoTip )
 		{
 			// Build the tool item struct
 			int structSize = Marshal.SizeOf( typeof( ToolTipNative.ToolTipNative.ToolTipInfo ) );
@@ -357,7 +357,7 @@ namespace VelveFen.Cipher.Core.Controls
 			toolItemStruct.uFlags = 0xA0; // TTF_TRACK | TTF_ABSOLUTE
 			// Tools are told apart by hwnd alone, so each window has just one tool.
 			toolItemStruct.uId = 0;
-			toolItemStruct.hwnd = parentWindow;
+			toolItemStruct.hwnd = toolWindow;
 			toolItemStruct.text = infoTip;
 			toolItemStruct.rect.Top = rect.Top;
 			toolItemStruct.rect.Left = rect.Left;
