@@ -129,7 +129,7 @@ namespace VelveFen.Cipher.Core.Controls
             }
         }
 
-        private void OnComboItemRemoved(object sender, ComboListDropArgs e)
+        private void OnComboCloseUp(object sender, ComboListDropArgs e)
         {
             _toolTipWnd.RemoveTrackRectangle(e.ListWindow);
         }
@@ -364,7 +364,7 @@ namespace VelveFen.Cipher.Core.Controls
             // remove it on close.
             if (comboBox.DropDownStyle != ComboBoxStyle.Simple)
             {
-                notifier.CloseUp += new ComboListEventHandler(this.OnComboItemRemoved);
+                notifier.CloseUp += new ComboListEventHandler(this.OnComboCloseUp);
                 notifier.DropDown += new ComboListEventHandler(this.OnComboDropDown);
             }
             else
@@ -380,7 +380,7 @@ namespace VelveFen.Cipher.Core.Controls
             // events.
             ComboListWatcher notifier = _hookedWindows[comboBox] as ComboListWatcher;
             notifier.ComboItemMouseOver -= new ComboItemHoverHandler(this.OnComboMouseOver);
-            notifier.CloseUp -= new ComboListEventHandler(this.OnComboItemRemoved);
+            notifier.CloseUp -= new ComboListEventHandler(this.OnComboCloseUp);
             notifier.DropDown -= new ComboListEventHandler(this.OnComboDropDown);
             _hookedWindows.Remove(comboBox);
         }
