@@ -19,7 +19,7 @@ namespace VelveFen.Cipher.Core
 		/// <summary>
 		/// Cached service manager; created on first request and cleared by DestroyServiceManager.
 		/// </summary>
-		private static IEltarioServiceManager ptr = null;
+		private static IEltarioServiceManager sharedServiceManager = null;
 		
 		private CoreClassFactory()
 		{
@@ -104,13 +104,13 @@ namespace VelveFen.Cipher.Core
 		{
 			// Synchronized makes this check and the assignment one step, so concurrent first calls
 			// share a single instance.
-			if( ptr == null )
+			if( sharedServiceManager == null )
 			{
-				ptr = new EltarioServiceManager();
+				sharedServiceManager = new EltarioServiceManager();
 			}
 
 			// Just return it now
-			return( ptr );
+			return( sharedServiceManager );
 		}
 
 
@@ -124,9 +124,9 @@ namespace VelveFen.Cipher.Core
 			{
 				// The using block disposes the instance captured on entry, even though the field
 				// is cleared inside; a null field skips disposal.
-				using( ptr )
+				using( sharedServiceManager )
 				{
-					ptr = null;
+					sharedServiceManager = null;
 				}
 			}
 			catch( Exception )
