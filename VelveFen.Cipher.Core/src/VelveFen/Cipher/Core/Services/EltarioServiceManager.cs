@@ -37,8 +37,7 @@ namespace VelveFen.Cipher.Core.Services
 			get {
 				// True only when a provider is set and it has a SessionInfo.
 				bool isNotNull = !(this.ServiceProvider == null);
-				bool isLogged = isNotNull && this.ServiceProvider.SessionInfo != null;
-				return isLogged;
+				return isNotNull && this.ServiceProvider.SessionInfo != null;
 			}
 		}
 		
