@@ -115,25 +115,25 @@ namespace VelveFen.Cipher.Core.Services
 			// through template selection instead.
 			if ( record != null && record.ID != 0 )
 			{
-				SelectTemplateResult dr = null;				
+				SelectTemplateResult templateResult = null;				
 
-				// When the record has no template ID, dr stays null, so the record form opens with
+				// When the record has no template ID, templateResult stays null, so the record form opens with
 				// its template settings left unset.
 				if ( record.TemplateID > 0 )
 				{   
 					// If the record contains a template ID, try to lookup that template.
 					template = i18nSvc.GetTemplate ( record );
-					dr = new SelectTemplateResult ( template, true );
+					templateResult = new SelectTemplateResult ( template, true );
 				}
 				// Returns null when the user cancels the record form.
-				xlatedText = InternationalizeWithModalUI ( text, dr, record, recordForm );	
+				xlatedText = InternationalizeWithModalUI ( text, templateResult, record, recordForm );	
    
 			}
 			else
 			{
 				// No database record, assume the default.
-				SelectTemplateResult r = SelectInternationalizationTemplateWithModalUI ( text, templateForm );
-				xlatedText = InternationalizeWithModalUI ( text, r, null, recordForm );
+				SelectTemplateResult templateResult = SelectInternationalizationTemplateWithModalUI ( text, templateForm );
+				xlatedText = InternationalizeWithModalUI ( text, templateResult, null, recordForm );
 			}
 
 			return xlatedText;
@@ -149,7 +149,7 @@ namespace VelveFen.Cipher.Core.Services
 		{
 			ExceptionUtil.ThrowIfNullOrEmpty ( text, "text" );
           
-			SelectTemplateResult r = null;
+			SelectTemplateResult templateResult = null;
 
 			IInternationalizationService i18nSvc = this.ServiceProvider.GetService ( typeof ( IInternationalizationService ) ) as IInternationalizationService;
 
@@ -159,15 +159,15 @@ namespace VelveFen.Cipher.Core.Services
 			// false, so callers never receive null from this method.
 			if ( templates != null && templates.Length > 0 )
 			{
-				r = SelectInternationalizationTemplateWithModalUI ( text, templates, templateForm );		
+				templateResult = SelectInternationalizationTemplateWithModalUI ( text, templates, templateForm );		
 			}
 			// There are no records for this text, so create an empty result and be done with it.
 			else
 			{
-				r = new SelectTemplateResult ( null, false );
+				templateResult = new SelectTemplateResult ( null, false );
 			}
 
-			return r;
+			return templateResult;
 		}
 
 		/// <summary>
@@ -370,10 +370,10 @@ namespace VelveFen.Cipher.Core.Services
 			InternationalizationTemplateInfo [ ] templates,
 			II18NTemplateForm templateForm )
 		{
-			SelectTemplateResult r = new SelectTemplateResult ( );
+			SelectTemplateResult templateResult = new SelectTemplateResult ( );
 			// The caller only passes a non-empty template list, so templates are always available
 			// here even if the user cancels.
-			r.AreTemplatesAvailable = true;
+			templateResult.AreTemplatesAvailable = true;
 
 			templateForm.ServiceProvider = this.ServiceProvider;
 			templateForm.WordForTemplates = text;
@@ -383,10 +383,10 @@ namespace VelveFen.Cipher.Core.Services
 			if ( DialogResult.OK == dr )
 			{
 				InternationalizationTemplateInfo template = templateForm.SelectedTemplate;
-				r.SelectedTemplate = template;
+				templateResult.SelectedTemplate = template;
 			}
 
-			return r;
+			return templateResult;
 		}
 
 		private string InternationalizeWithModalUI ( string text,
