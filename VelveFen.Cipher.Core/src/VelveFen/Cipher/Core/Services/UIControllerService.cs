@@ -58,17 +58,17 @@ namespace VelveFen.Cipher.Core.Services
 		{
 			// Only DialogResult.OK counts as success. Cancel, or the dialog closing any other way,
 			// returns false.
-			bool b = false;
+			bool configured = false;
 
 			wizardForm.ServiceProvider = this.ServiceProvider;	
 			DialogResult dr = wizardForm.ShowDialog ();
 
 			if ( DialogResult.OK == dr )
 			{
-				b = true;
+				configured = true;
 			}
 
-			return b;
+			return configured;
 		}
 
 		/// <summary>
