@@ -113,8 +113,7 @@ namespace Localization
 					);
 				parsedPhrases[i] = parsedPhrase;
 			}
-			var levInfo = new LeverageInfo(levstruct.sourceText, parsedPhrases);
-			return levInfo;
+			return new LeverageInfo(levstruct.sourceText, parsedPhrases);
 		}
 		
 		private Structures.levStructure ConvertLeverageInfoToStructure(LeverageInfo levInfo)
