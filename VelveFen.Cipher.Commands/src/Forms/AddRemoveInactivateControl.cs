@@ -199,7 +199,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			this.Controls.Add(this.listViewItems);
 			this.Name = "AddRemoveInactivateControl";
 			this.Size = new System.Drawing.Size(320, 328);
-			this.Load += new System.EventHandler(this.AddRemoveDomainUserControl_Load);
+			this.Load += new System.EventHandler(this.AddRemoveInactivateControl_Load);
 			this.ResumeLayout(false);
 
 		}
@@ -280,7 +280,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			return null;
 		}
 
-		private void AddRemoveDomainUserControl_Load(object sender, System.EventArgs e)
+		private void AddRemoveInactivateControl_Load(object sender, System.EventArgs e)
 		{
             // Skipped in the designer, where no service can be queried.
             if (DesignMode)
