@@ -64,7 +64,7 @@ namespace VelveFen.Cipher.Commands.Forms
             mnuDivider.Visible = false;
             // Deactivate is the only entry that can appear, and only while a row is selected.
             mnuDeactivate.Visible = selected_item != null;
-			mnuET.Visible = false;
+			mnuKM.Visible = false;
 			mnuAM.Visible = false;
 		}
 

@@ -31,7 +31,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		private System.ComponentModel.IContainer components;
         protected VelveFen.Cipher.Core.WebService.VelveFenWebService m_webservice;
         protected System.Windows.Forms.CheckBox m_fChkShowInactives;
-        protected System.Windows.Forms.MenuItem mnuET;
+        protected System.Windows.Forms.MenuItem mnuKM;
         protected System.Windows.Forms.MenuItem mnuAM;
         protected System.Windows.Forms.MenuItem mnuViewLog;
         protected VelveFen.Cipher.Core.Services.IEltarioServiceManager m_service_manager;
@@ -83,7 +83,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			this.mnuActivate = new System.Windows.Forms.MenuItem();
 			this.mnuDeactivate = new System.Windows.Forms.MenuItem();
             this.mnuViewLog = new System.Windows.Forms.MenuItem();
-            this.mnuET = new System.Windows.Forms.MenuItem();
+            this.mnuKM = new System.Windows.Forms.MenuItem();
             this.mnuAM = new System.Windows.Forms.MenuItem();
 			this.imageList = new System.Windows.Forms.ImageList(this.components);
 			this.m_fChkShowInactives = new System.Windows.Forms.CheckBox();
@@ -121,7 +121,7 @@ namespace VelveFen.Cipher.Commands.Forms
 																						 this.mnuActivate,
 																						 this.mnuDeactivate,
 																						 this.mnuViewLog,
-																						 this.mnuET,
+																						 this.mnuKM,
 																						 this.mnuAM});
 			this.contextMenu1.Popup += new System.EventHandler(this.contextMenu1_Popup);
 			// 
@@ -160,12 +160,12 @@ namespace VelveFen.Cipher.Commands.Forms
 			this.mnuViewLog.Text = "-";
 			this.mnuViewLog.Visible = false;
 			// 
-			// mnuET
+			// mnuKM
 			// 
-			this.mnuET.Index = 6;
-			this.mnuET.Text = "Key Manager";
-			this.mnuET.Click += new System.EventHandler(this.mnuKM_Click);
-			this.mnuET.Visible = false;
+			this.mnuKM.Index = 6;
+			this.mnuKM.Text = "Key Manager";
+			this.mnuKM.Click += new System.EventHandler(this.mnuKM_Click);
+			this.mnuKM.Visible = false;
 			// 
 			// mnuAM
 			// 

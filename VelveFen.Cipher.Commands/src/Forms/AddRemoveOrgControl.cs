@@ -141,7 +141,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			mnuActivate.Enabled = false;
 			mnuDeactivate.Enabled = false;
 			mnuAM.Enabled = false;
-			mnuET.Enabled = false;
+			mnuKM.Enabled = false;
 
 			if (m_service_manager.HasSession && selected_item != null)
 			{
@@ -162,7 +162,7 @@ namespace VelveFen.Cipher.Commands.Forms
 				case 1:
 					mnuAddItem.Enabled = false;
 					mnuRemoveItem.Enabled = true;
-					mnuET.Enabled = false;
+					mnuKM.Enabled = false;
 					mnuAM.Enabled = false;
 					break;
 				case 2:
