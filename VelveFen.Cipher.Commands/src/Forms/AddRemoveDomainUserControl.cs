@@ -60,7 +60,7 @@ namespace VelveFen.Cipher.Commands.Forms
             mnuAddItem.Visible = false;
             mnuRemoveItem.Visible = false;
             mnuActivate.Visible = false;
-            mnuViewLog.Visible = false;
+            mnuDivider2.Visible = false;
             mnuDivider.Visible = false;
             // Deactivate is the only entry that can appear, and only while a row is selected.
             mnuDeactivate.Visible = selected_item != null;

@@ -33,7 +33,7 @@ namespace VelveFen.Cipher.Commands.Forms
         protected System.Windows.Forms.CheckBox m_fChkShowInactives;
         protected System.Windows.Forms.MenuItem mnuKM;
         protected System.Windows.Forms.MenuItem mnuAM;
-        protected System.Windows.Forms.MenuItem mnuViewLog;
+        protected System.Windows.Forms.MenuItem mnuDivider2;
         protected VelveFen.Cipher.Core.Services.IEltarioServiceManager m_service_manager;
 		public AddRemoveInactivateControl()
 		{
@@ -82,7 +82,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			this.mnuDivider = new System.Windows.Forms.MenuItem();
 			this.mnuActivate = new System.Windows.Forms.MenuItem();
 			this.mnuDeactivate = new System.Windows.Forms.MenuItem();
-            this.mnuViewLog = new System.Windows.Forms.MenuItem();
+            this.mnuDivider2 = new System.Windows.Forms.MenuItem();
             this.mnuKM = new System.Windows.Forms.MenuItem();
             this.mnuAM = new System.Windows.Forms.MenuItem();
 			this.imageList = new System.Windows.Forms.ImageList(this.components);
@@ -120,7 +120,7 @@ namespace VelveFen.Cipher.Commands.Forms
 																						 this.mnuDivider,
 																						 this.mnuActivate,
 																						 this.mnuDeactivate,
-																						 this.mnuViewLog,
+																						 this.mnuDivider2,
 																						 this.mnuKM,
 																						 this.mnuAM});
 			this.contextMenu1.Popup += new System.EventHandler(this.contextMenu1_Popup);
@@ -154,11 +154,11 @@ namespace VelveFen.Cipher.Commands.Forms
 			this.mnuDeactivate.Text = "Deactivate Item";
 			this.mnuDeactivate.Click += new System.EventHandler(this.mnuDeactivate_Click);
 			// 
-			// mnuViewLog
+			// mnuDivider2
 			// 
-			this.mnuViewLog.Index = 5;
-			this.mnuViewLog.Text = "-";
-			this.mnuViewLog.Visible = false;
+			this.mnuDivider2.Index = 5;
+			this.mnuDivider2.Text = "-";
+			this.mnuDivider2.Visible = false;
 			// 
 			// mnuKM
 			// 
