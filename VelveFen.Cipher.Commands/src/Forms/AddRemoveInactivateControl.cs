@@ -171,7 +171,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			// 
 			this.mnuAM.Index = 7;
 			this.mnuAM.Text = "Access Manager";
-			this.mnuAM.Click += new System.EventHandler(this.mnuAMM_Click);
+			this.mnuAM.Click += new System.EventHandler(this.mnuAM_Click);
 			this.mnuAM.Visible = false;
 			// 
 			// imageList
@@ -376,13 +376,13 @@ namespace VelveFen.Cipher.Commands.Forms
 			populate_contents();
 		}
 
-        private void mnuGG_Click(object sender, System.EventArgs e)
+        private void mnuGroups_Click(object sender, System.EventArgs e)
         {
             if (selected_item == null)
                 return;
             handle_group_item(selected_item);
         }
-        private void mnuAMM_Click(object sender, System.EventArgs e)
+        private void mnuAM_Click(object sender, System.EventArgs e)
         {
             if (selected_item == null)
                 return;
@@ -394,7 +394,7 @@ namespace VelveFen.Cipher.Commands.Forms
                 return;
             handle_key_item(selected_item);
         }
-        private void mnuAM_Click(object sender, System.EventArgs e)
+        private void mnuRights_Click(object sender, System.EventArgs e)
         {
             if (selected_item == null)
                 return;
