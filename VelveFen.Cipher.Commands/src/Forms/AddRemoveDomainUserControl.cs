@@ -58,7 +58,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		protected override void contextMenu1_Popup(object sender, System.EventArgs e)
 		{
             mnuAddItem.Visible = false;
-            mnuRemoveItem.Visible = false;
+            mnuModifyItem.Visible = false;
             mnuActivate.Visible = false;
             mnuDivider2.Visible = false;
             mnuDivider.Visible = false;

@@ -96,7 +96,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			// Everything needs a live session. Activate and Deactivate follow the selected row's
 			// state, so only the opposite state can be chosen.
 			mnuAddItem.Enabled = m_service_manager.HasSession;
-			mnuRemoveItem.Enabled =	selected_item != null && m_service_manager.HasSession;
+			mnuModifyItem.Enabled =	selected_item != null && m_service_manager.HasSession;
 			mnuActivate.Enabled = selected_item != null && !isActive(selected_item) && m_service_manager.HasSession;
 			mnuDeactivate.Enabled = selected_item != null && isActive(selected_item) && m_service_manager.HasSession;
 			mnuAM.Enabled = selected_item != null && m_service_manager.HasSession;
@@ -130,7 +130,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			}
 		}
 
-		protected override void handle_remove_item(ListViewItem item)
+		protected override void handle_modify_item(ListViewItem item)
 		{
 			using (EditGroupForm f = new EditGroupForm())
 			{

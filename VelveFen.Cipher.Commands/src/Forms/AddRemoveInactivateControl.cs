@@ -21,7 +21,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		private System.Windows.Forms.ImageList imageList;
 		private System.Windows.Forms.ContextMenu contextMenu1;
 		protected System.Windows.Forms.MenuItem mnuAddItem;
-		protected System.Windows.Forms.MenuItem mnuRemoveItem;
+		protected System.Windows.Forms.MenuItem mnuModifyItem;
 		protected System.Windows.Forms.MenuItem mnuDivider;
 		protected System.Windows.Forms.MenuItem mnuActivate;
 		protected System.Windows.Forms.MenuItem mnuDeactivate;
@@ -78,7 +78,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			this.itemName = new System.Windows.Forms.ColumnHeader();
 			this.contextMenu1 = new System.Windows.Forms.ContextMenu();
 			this.mnuAddItem = new System.Windows.Forms.MenuItem();
-			this.mnuRemoveItem = new System.Windows.Forms.MenuItem();
+			this.mnuModifyItem = new System.Windows.Forms.MenuItem();
 			this.mnuDivider = new System.Windows.Forms.MenuItem();
 			this.mnuActivate = new System.Windows.Forms.MenuItem();
 			this.mnuDeactivate = new System.Windows.Forms.MenuItem();
@@ -116,7 +116,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			// 
 			this.contextMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																						 this.mnuAddItem,
-																						 this.mnuRemoveItem,
+																						 this.mnuModifyItem,
 																						 this.mnuDivider,
 																						 this.mnuActivate,
 																						 this.mnuDeactivate,
@@ -131,11 +131,11 @@ namespace VelveFen.Cipher.Commands.Forms
 			this.mnuAddItem.Text = "Add New Item";
 			this.mnuAddItem.Click += new System.EventHandler(this.mnuAddItem_Click);
 			// 
-			// mnuRemoveItem
+			// mnuModifyItem
 			// 
-			this.mnuRemoveItem.Index = 1;
-			this.mnuRemoveItem.Text = "Modify Item";
-			this.mnuRemoveItem.Click += new System.EventHandler(this.mnuRemoveItem_Click);
+			this.mnuModifyItem.Index = 1;
+			this.mnuModifyItem.Text = "Modify Item";
+			this.mnuModifyItem.Click += new System.EventHandler(this.mnuModifyItem_Click);
 			// 
 			// mnuDivider
 			// 
@@ -209,7 +209,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		{
 		}
 
-		protected virtual void handle_remove_item(ListViewItem item)
+		protected virtual void handle_modify_item(ListViewItem item)
 		{
 		}
 
@@ -265,10 +265,10 @@ namespace VelveFen.Cipher.Commands.Forms
 			handle_deactivate_item(selected_item);
 		}
 
-		private void mnuRemoveItem_Click(object sender, System.EventArgs e)
+		private void mnuModifyItem_Click(object sender, System.EventArgs e)
 		{
 			if (selected_item == null) return;
-			handle_remove_item(selected_item);
+			handle_modify_item(selected_item);
 		}
 
 		/// <summary>

@@ -104,7 +104,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		/// Edits an existing organization. The form is pre-filled from sub-items 3 to 6, so it
 		/// depends on the column order that populate builds.
 		/// </summary>
-		protected override void handle_remove_item(ListViewItem item)
+		protected override void handle_modify_item(ListViewItem item)
 		{
 			using (AddOrgForm f = new AddOrgForm())
 			{
@@ -137,7 +137,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			int rightsToOrg = 0;
 
 			mnuAddItem.Enabled = false;
-			mnuRemoveItem.Enabled = false;
+			mnuModifyItem.Enabled = false;
 			mnuActivate.Enabled = false;
 			mnuDeactivate.Enabled = false;
 			mnuAM.Enabled = false;
@@ -161,12 +161,12 @@ namespace VelveFen.Cipher.Commands.Forms
 					break;
 				case 1:
 					mnuAddItem.Enabled = false;
-					mnuRemoveItem.Enabled = true;
+					mnuModifyItem.Enabled = true;
 					mnuKM.Enabled = false;
 					mnuAM.Enabled = false;
 					break;
 				case 2:
-					mnuRemoveItem.Enabled = true;
+					mnuModifyItem.Enabled = true;
 					break;
 				default:
 					// do nothing else
@@ -180,7 +180,7 @@ namespace VelveFen.Cipher.Commands.Forms
 			ArrayList b = new ArrayList();
 			for (int i = 0; i < a.ids.Count; i++)
 			{
-				// The order here must match the sub-item indexes that handle_remove_item and the
+				// The order here must match the sub-item indexes that handle_modify_item and the
 				// id parsing read.
 				string[] sa = new string[]{
 												 (string)a.names[i], 

@@ -93,9 +93,9 @@ namespace VelveFen.Cipher.Commands.Forms
 			base.handle_group_item (item);
 		}
 
-		protected override void handle_remove_item(ListViewItem item)
+		protected override void handle_modify_item(ListViewItem item)
 		{
-			base.handle_remove_item (item);
+			base.handle_modify_item (item);
 		}
 		protected override ListViewItem[] populate()
 		{
@@ -126,7 +126,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		protected override void contextMenu1_Popup(object sender, System.EventArgs e)
 		{
 			mnuAddItem.Enabled = m_service_manager.HasSession;
-			mnuRemoveItem.Enabled = selected_item != null && m_service_manager.HasSession;
+			mnuModifyItem.Enabled = selected_item != null && m_service_manager.HasSession;
 			mnuActivate.Enabled = selected_item != null && !isActive(selected_item) && m_service_manager.HasSession;
 			mnuDeactivate.Enabled = selected_item != null && isActive(selected_item) && m_service_manager.HasSession;
             // Access Manager is hidden here. Activate and Deactivate follow the row's state and

@@ -82,7 +82,7 @@ namespace VelveFen.Cipher.Commands.Forms {
         /// Opens the domain editor prefilled with the row's name and id. Nothing is sent to the
         /// service unless the editor returns OK.
         /// </summary>
-        protected override void handle_remove_item(ListViewItem item) {
+        protected override void handle_modify_item(ListViewItem item) {
             int domainId = Convert.ToInt32(item.SubItems[1].Text);
             using(EditDomainForm edf = new EditDomainForm()) {
                 edf.DomainName = item.SubItems[0].Text;
@@ -168,7 +168,7 @@ namespace VelveFen.Cipher.Commands.Forms {
         }
 
         /// <summary>
-        /// Every menu item starts disabled, and at most removeMenuItem is turned back on. With a
+        /// Every menu item starts disabled, and at most modifyMenuItem is turned back on. With a
         /// session and a selected row, the rights to that domain replace the product rights.
         /// </summary>
         protected override void contextMenu1_Popup(object sender, System.EventArgs e) {
@@ -176,7 +176,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             tabMenuItem.Enabled = false;
             cutMenuItem.Enabled = false;
             addMenuItem.Enabled = false;
-            removeMenuItem.Enabled = false;
+            modifyMenuItem.Enabled = false;
             activateMenuItem.Enabled = false;
             deactivateMenuItem.Enabled = false;
             // The product rights apply only while a product is selected in the master list.
@@ -190,16 +190,16 @@ namespace VelveFen.Cipher.Commands.Forms {
                 int domain = Convert.ToInt32(aSelectedItem.SubItems[1].Text);
                 rights = m_termService.rights_to_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, domain);
             }
-            // Only rights 1 and 2 enable removal, and only with a selected row. Values 0, 3 and 4,
+            // Only rights 1 and 2 enable Modify, and only with a selected row. Values 0, 3 and 4,
             // or any other value, leave every item disabled.
             switch(rights) {
                 case 1 :
                     if(aSelectedItem != null)
-                        removeMenuItem.Enabled = true;
+                        modifyMenuItem.Enabled = true;
                     break;
                 case 2 :
                     if(aSelectedItem != null)
-                        removeMenuItem.Enabled = true;
+                        modifyMenuItem.Enabled = true;
                     break;
                 case 3 :
                 case 0 :

@@ -31,7 +31,7 @@ namespace VelveFen.Cipher.Commands.Forms
 
 		protected override void contextMenu1_Popup(object sender, System.EventArgs e)
 		{
-			foreach (MenuItem m in new MenuItem[] { mnuAddItem, mnuRemoveItem, mnuDivider, mnuActivate, mnuDeactivate, mnuDivider2, mnuKM, mnuAM })
+			foreach (MenuItem m in new MenuItem[] { mnuAddItem, mnuModifyItem, mnuDivider, mnuActivate, mnuDeactivate, mnuDivider2, mnuKM, mnuAM })
 				m.Visible = false;
 		}
 	}

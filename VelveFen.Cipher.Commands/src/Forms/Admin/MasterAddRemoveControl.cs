@@ -22,7 +22,7 @@ namespace VelveFen.Cipher.Commands.Forms {
         private CheckBox chkShowInactives = new CheckBox();
         private ContextMenu contextMenu1 = new ContextMenu();
         protected MenuItem addMenuItem = new MenuItem("Add New Item");
-        protected MenuItem removeMenuItem = new MenuItem("Modify Item");
+        protected MenuItem modifyMenuItem = new MenuItem("Modify Item");
         protected MenuItem tabMenuItem = new MenuItem("-");
         protected MenuItem activateMenuItem = new MenuItem("Activate Item");
         protected MenuItem deactivateMenuItem = new MenuItem("Deactivate Item");
@@ -52,11 +52,11 @@ namespace VelveFen.Cipher.Commands.Forms {
             chkShowInactives.Text = "Show Inactivated Items";
             chkShowInactives.Size = new Size(160, 24);
             chkShowInactives.CheckedChanged += delegate { polulate(); };
-            contextMenu1.MenuItems.AddRange(new MenuItem[] { addMenuItem, removeMenuItem, tabMenuItem,
+            contextMenu1.MenuItems.AddRange(new MenuItem[] { addMenuItem, modifyMenuItem, tabMenuItem,
                 activateMenuItem, deactivateMenuItem, cutMenuItem, userMenuItem, keyMenuItem });
             contextMenu1.Popup += new EventHandler(contextMenu1_Popup);
             addMenuItem.Click += delegate { handle_add_item(); };
-            removeMenuItem.Click += delegate { if(aSelectedItem != null) handle_remove_item(aSelectedItem); };
+            modifyMenuItem.Click += delegate { if(aSelectedItem != null) handle_modify_item(aSelectedItem); };
             activateMenuItem.Click += delegate { if(aSelectedItem != null) handle_activate_item(aSelectedItem); };
             deactivateMenuItem.Click += delegate { if(aSelectedItem != null) handle_deactivate_item(aSelectedItem); };
             userMenuItem.Click += delegate { if(aSelectedItem != null) handle_user_item(aSelectedItem); };
@@ -108,7 +108,7 @@ namespace VelveFen.Cipher.Commands.Forms {
         protected virtual void handle_add_item() {
         }
 
-        protected virtual void handle_remove_item(ListViewItem item) {
+        protected virtual void handle_modify_item(ListViewItem item) {
         }
 
         protected virtual void handle_activate_item(ListViewItem item) {
