@@ -173,8 +173,8 @@ namespace VelveFen.Cipher.Commands.Forms {
         /// </summary>
         protected override void contextMenu1_Popup(object sender, System.EventArgs e) {
             int rights = 0;
-            tabMenuItem.Enabled = false;
-            cutMenuItem.Enabled = false;
+            dividerMenuItem.Enabled = false;
+            divider2MenuItem.Enabled = false;
             addMenuItem.Enabled = false;
             modifyMenuItem.Enabled = false;
             activateMenuItem.Enabled = false;

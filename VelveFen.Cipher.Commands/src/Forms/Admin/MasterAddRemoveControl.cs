@@ -23,10 +23,10 @@ namespace VelveFen.Cipher.Commands.Forms {
         private ContextMenu contextMenu1 = new ContextMenu();
         protected MenuItem addMenuItem = new MenuItem("Add New Item");
         protected MenuItem modifyMenuItem = new MenuItem("Modify Item");
-        protected MenuItem tabMenuItem = new MenuItem("-");
+        protected MenuItem dividerMenuItem = new MenuItem("-");
         protected MenuItem activateMenuItem = new MenuItem("Activate Item");
         protected MenuItem deactivateMenuItem = new MenuItem("Deactivate Item");
-        protected MenuItem cutMenuItem = new MenuItem("-");
+        protected MenuItem divider2MenuItem = new MenuItem("-");
         protected MenuItem userMenuItem = new MenuItem("Access Manager");
         protected MenuItem keyMenuItem = new MenuItem("Key Manager");
 
@@ -52,8 +52,8 @@ namespace VelveFen.Cipher.Commands.Forms {
             chkShowInactives.Text = "Show Inactivated Items";
             chkShowInactives.Size = new Size(160, 24);
             chkShowInactives.CheckedChanged += delegate { polulate(); };
-            contextMenu1.MenuItems.AddRange(new MenuItem[] { addMenuItem, modifyMenuItem, tabMenuItem,
-                activateMenuItem, deactivateMenuItem, cutMenuItem, userMenuItem, keyMenuItem });
+            contextMenu1.MenuItems.AddRange(new MenuItem[] { addMenuItem, modifyMenuItem, dividerMenuItem,
+                activateMenuItem, deactivateMenuItem, divider2MenuItem, userMenuItem, keyMenuItem });
             contextMenu1.Popup += new EventHandler(contextMenu1_Popup);
             addMenuItem.Click += delegate { handle_add_item(); };
             modifyMenuItem.Click += delegate { if(aSelectedItem != null) handle_modify_item(aSelectedItem); };
