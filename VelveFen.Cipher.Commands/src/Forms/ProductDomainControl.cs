@@ -52,7 +52,7 @@ namespace VelveFen.Cipher.Commands.Forms {
                 if (af.ShowDialog() != DialogResult.OK)
                     return;
                 m_termService.assoc_prod_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, n.id, dac.selectedId);
-                polulate();
+                populate_contents();
             }
         }
 
@@ -66,7 +66,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             int prodId = n.id;
             int domainId = Convert.ToInt32(item.SubItems[1].Text);
             m_termService.set_active_state_org_product_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, orgId, prodId, domainId, true);
-            polulate();
+            populate_contents();
         }
 
         protected override void handle_deactivate_item(ListViewItem item) {
@@ -75,7 +75,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             int prodId = n.id;
             int domainId = Convert.ToInt32(item.SubItems[1].Text);
             m_termService.set_active_state_org_product_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, orgId, prodId, domainId, false);
-            polulate();
+            populate_contents();
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace VelveFen.Cipher.Commands.Forms {
                     return;
 
                 m_termService.update_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, domainId, edf.DomainName, "");
-                polulate();
+                populate_contents();
             }
         }
 

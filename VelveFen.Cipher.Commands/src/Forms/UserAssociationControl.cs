@@ -39,7 +39,7 @@ namespace VelveFen.Cipher.Commands.Forms {
 
                 int[] grps = euf.Groups;
                 m_termService.invite_user(ServiceProvider.ServiceProvider.SessionInfo.SessionID, euf.Login, euf.Email, orgid, grps);
-                polulate();
+                populate_contents();
                 int ndx = allItemsControl.FindStringExact(euf.Login);
                 allItemsControl.SelectedIndex = ndx;
             }

@@ -41,13 +41,13 @@ namespace VelveFen.Cipher.Commands.Forms {
             buttons.Controls.AddRange(new Control[] { btnCancel, btnOK, btnNew });
             this.Controls.Add(allItemsControl);
             this.Controls.Add(buttons);
-            this.Load += delegate { if(!DesignMode) polulate(); };
+            this.Load += delegate { if(!DesignMode) populate_contents(); };
         }
 
         /// <summary>
         /// Refills the list from populate.
         /// </summary>
-        protected void polulate() {
+        protected void populate_contents() {
             allItemsControl.Items.Clear();
             allItemsControl.Items.AddRange(populate());
         }

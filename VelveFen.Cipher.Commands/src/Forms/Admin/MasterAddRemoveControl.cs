@@ -51,7 +51,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             detailList.ContextMenu = contextMenu1;
             chkShowInactives.Text = "Show Inactivated Items";
             chkShowInactives.Size = new Size(160, 24);
-            chkShowInactives.CheckedChanged += delegate { polulate(); };
+            chkShowInactives.CheckedChanged += delegate { populate_contents(); };
             contextMenu1.MenuItems.AddRange(new MenuItem[] { addMenuItem, modifyMenuItem, dividerMenuItem,
                 activateMenuItem, deactivateMenuItem, divider2MenuItem, userMenuItem, keyMenuItem });
             contextMenu1.Popup += new EventHandler(contextMenu1_Popup);
@@ -77,17 +77,17 @@ namespace VelveFen.Cipher.Commands.Forms {
             if(masterList.Items.Count > 0)
                 masterList.SelectedIndex = 0;
             else
-                polulate();
+                populate_contents();
         }
 
-        protected void polulate() {
+        protected void populate_contents() {
             detailList.Items.Clear();
             detailList.Items.AddRange(populate());
         }
 
         protected virtual void handle_selected_master(object master) {
             masterItem = master;
-            polulate();
+            populate_contents();
         }
 
         protected virtual object[] populateMaster() {
