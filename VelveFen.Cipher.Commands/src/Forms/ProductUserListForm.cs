@@ -9,7 +9,7 @@ namespace VelveFen.Cipher.Commands.Forms {
     /// </summary>
     public class ProductUserListForm : System.Windows.Forms.Form {
         private System.Windows.Forms.Button btnClose;
-        int domid;
+        int prodid;
         int orgid;
         private AddRemoveProductUserControl addRemoveProductUserControl1;
         /// <summary>
@@ -83,14 +83,14 @@ namespace VelveFen.Cipher.Commands.Forms {
         }
 
         /// <summary>
-        /// The product id is kept in the field domid.
+        /// The product id is kept in the field prodid.
         /// </summary>
         public int ProductId {
             get {
-                return domid;
+                return prodid;
             }
             set {
-                domid = value;
+                prodid = value;
             }
         }
     }
