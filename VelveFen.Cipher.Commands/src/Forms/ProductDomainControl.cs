@@ -141,17 +141,17 @@ namespace VelveFen.Cipher.Commands.Forms {
 
             ArrayList items = new ArrayList();
             ArrayList added = new ArrayList();
-            DomainHierarchy dom_names = m_termService.get_session_hierarchy(ServiceProvider.ServiceProvider.SessionInfo.SessionID);
+            DomainHierarchy hierarchy = m_termService.get_session_hierarchy(ServiceProvider.ServiceProvider.SessionInfo.SessionID);
             // A null ids list is treated as empty, so the loop runs zero times.
-            if(dom_names.ids == null)
-                dom_names.ids = new ArrayList();
+            if(hierarchy.ids == null)
+                hierarchy.ids = new ArrayList();
 
             // A domain listed several times for this product gives one row. The first entry's name
             // and flag win.
-            for(int i = 0; i < dom_names.ids.Count; ++i) {
-                if(((int)dom_names.productids[i]) == prod.id &&
-                    (added.IndexOf(dom_names.domainids[i]) < 0)) {
-                    string[] sa = new string[] { dom_names.domainnames[i].ToString(), dom_names.domainids[i].ToString(), dom_names.activeflags[i].ToString() };
+            for(int i = 0; i < hierarchy.ids.Count; ++i) {
+                if(((int)hierarchy.productids[i]) == prod.id &&
+                    (added.IndexOf(hierarchy.domainids[i]) < 0)) {
+                    string[] sa = new string[] { hierarchy.domainnames[i].ToString(), hierarchy.domainids[i].ToString(), hierarchy.activeflags[i].ToString() };
                     ListViewItem lvi = new ListViewItem(sa, -1);
                     // Inactive domains are set in italics. They only appear when show_inactive is
                     // set.
@@ -161,7 +161,7 @@ namespace VelveFen.Cipher.Commands.Forms {
                         items.Add(lvi);
                     // A domain is recorded as added even when it is hidden, so a later duplicate
                     // entry cannot bring it back.
-                    added.Add(dom_names.domainids[i]);
+                    added.Add(hierarchy.domainids[i]);
                 }
             }
             return (ListViewItem[]) items.ToArray(typeof(ListViewItem));
