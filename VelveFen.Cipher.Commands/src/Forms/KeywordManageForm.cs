@@ -443,16 +443,16 @@ namespace VelveFen.Cipher.Commands.Forms  {
 			//
 			//  get the list of selected keywords
 			//
-			ArrayList arl_keywords = new ArrayList();
+			ArrayList arl_selected = new ArrayList();
 			// Requires a selected domain; UpdateButtonStatus disables the callers when there is
 			// none. Sub-item 1 holds the domain id that loadDomainList stores after the name.
 			int targetDomainId = Convert.ToInt32( lvTargetDomains.SelectedItems[ 0 ].SubItems[ 1 ].Text );
 			foreach( ListViewItem lvItem in lvKeywords.SelectedItems ) {
 				// get keyword column item and add to array
 				string keywordText = lvItem.SubItems[ 2 ].Text;	
-				arl_keywords.Add( keywordText );
+				arl_selected.Add( keywordText );
 			}
-			string[] keyword_strings = (string[])arl_keywords.ToArray(typeof( string ));
+			string[] keyword_strings = (string[])arl_selected.ToArray(typeof( string ));
 			service.migrate_keywords_with_meaning(
 				iManager.ServiceProvider.SessionInfo.SessionID , 
 				keyword_strings , targetDomainId );
