@@ -592,9 +592,9 @@ namespace VelveFen.Cipher.Commands.Forms  {
 
 			IUIControllerService uiService = (IUIControllerService)sp.GetService(typeof(IUIControllerService));
 			string meaning = uiService.EditSensesWithModalUI(lvItem.SubItems[2].Text, new EditSensesForm());
-			string metainfo = lvItem.SubItems[2].Text; 
+			string keywordText = lvItem.SubItems[2].Text; 
 			bool hasMeaning = meaning != null && meaning.Length > 0;
-			bool isDifferent = meaning != metainfo;
+			bool isDifferent = meaning != keywordText;
 			if(hasMeaning){
 				if(isDifferent){
 					lvItem.SubItems[MeaningColumnIndex].Text = meaning;
