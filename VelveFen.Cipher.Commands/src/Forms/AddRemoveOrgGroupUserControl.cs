@@ -68,7 +68,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		#endregion
 		protected override bool isActive(ListViewItem item)
         {
-			string state = (string)item.SubItems[2].Text;
+			string state = item.SubItems[2].Text;
 			return (state == "Y");
 		}
 

@@ -1287,7 +1287,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
 
               foreach (HtmlElement p in allP)
               {
-                  Rectangle rect = (Rectangle)p.OffsetRectangle;
+                  Rectangle rect = p.OffsetRectangle;
 
                   int top1 = rect.Y;
                   int bottom1 = rect.Y + rect.Height;

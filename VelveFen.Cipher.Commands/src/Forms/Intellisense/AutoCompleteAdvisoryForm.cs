@@ -293,7 +293,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         {
             if (this.AutoCompleteSelected != null)
             {
-                this.AutoCompleteSelected((object)sender, (System.EventArgs)e);
+                this.AutoCompleteSelected(sender, e);
             }
         }
 
