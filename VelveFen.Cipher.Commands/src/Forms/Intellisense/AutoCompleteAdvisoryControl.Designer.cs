@@ -266,9 +266,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
             if (lv.Items.Count > lvIndex)
             {
                 ListViewItem item = lv.Items[lvIndex];
-                string selectedWord = item.SubItems[4].Text;
-
-                return selectedWord;
+                return item.SubItems[4].Text;
             }
             else
             {

@@ -76,8 +76,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         {
             object objItem;
             objItem = listBox1.Items[itemIndex];
-            string strOut = (itemIndex + 1).ToString() + ". " + objItem.ToString();
-            return strOut;
+            return (itemIndex + 1).ToString() + ". " + objItem.ToString();
         }
 
         /// <summary>

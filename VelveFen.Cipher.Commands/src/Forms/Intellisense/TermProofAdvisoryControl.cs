@@ -721,8 +721,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
 			if (lv.Items.Count > lvIndex)
 			{
 				ListViewItem item = lv.Items[lvIndex];
-				int index = Convert.ToInt32(item.SubItems[4].Text);
-				return index;
+				return Convert.ToInt32(item.SubItems[4].Text);
 			}
 			else return -1;
 		}

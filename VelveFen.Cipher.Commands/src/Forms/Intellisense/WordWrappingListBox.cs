@@ -86,8 +86,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 					indexText = "  ";
 					break;
 			}
-			string retVal = indexText + itemText;
-			return retVal;
+			return indexText + itemText;
 		}
 
 		/// <summary>
