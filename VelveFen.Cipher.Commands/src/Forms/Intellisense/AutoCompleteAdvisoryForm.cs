@@ -22,7 +22,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         private AutoCompleteAdvisoryControl autoCompleteAdvisoryControl1;
         private System.Timers.Timer timer1;
         private System.ComponentModel.IContainer components;
-        private bool aClosingApp;
+        private bool fadingOut;
         private bool closeMe;
         private string originalTitle;
         private bool mDisplayEquations;
@@ -166,7 +166,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
             double onePercentOpacity = 0.1;
             // When fading out, the last step at or below 0.1 sets closeMe before Close, so the
             // Closing handler lets the close through instead of restarting the fade.
-            if (this.aClosingApp)
+            if (this.fadingOut)
             {
                 if (this.Opacity <= onePercentOpacity)
                 {
@@ -218,7 +218,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         /// </summary>
         private void ShowAutoCompleteForm()
         {
-            this.aClosingApp = false;
+            this.fadingOut = false;
             this.Opacity = 0;
             this.timer1.Start();
         }
@@ -228,7 +228,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         /// </summary>
         public void beginFadeOut()
         {
-            this.aClosingApp = true;
+            this.fadingOut = true;
             this.timer1.Start();
         }
 
