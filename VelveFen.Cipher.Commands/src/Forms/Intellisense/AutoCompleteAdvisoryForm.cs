@@ -163,12 +163,12 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
             {
                 return;
             }
-            double onePercentOpacity = 0.1;
+            double fadeStep = 0.1;
             // When fading out, the last step at or below 0.1 sets closeMe before Close, so the
             // Closing handler lets the close through instead of restarting the fade.
             if (this.fadingOut)
             {
-                if (this.Opacity <= onePercentOpacity)
+                if (this.Opacity <= fadeStep)
                 {
                     this.closeMe = true;
                     this.timer1.Stop();
@@ -176,7 +176,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
                 }
                 else
                 {
-                    this.Opacity -= onePercentOpacity;
+                    this.Opacity -= fadeStep;
                 }
             }
             else
@@ -189,7 +189,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
                     this.timer1.Stop();
                     return;
                 }
-                this.Opacity += onePercentOpacity;
+                this.Opacity += fadeStep;
             }
         }
 
