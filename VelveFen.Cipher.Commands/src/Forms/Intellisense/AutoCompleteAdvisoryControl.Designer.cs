@@ -488,7 +488,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
             this.lvNouns.UseCompatibleStateImageBehavior = false;
             this.lvNouns.View = System.Windows.Forms.View.Details;
             this.lvNouns.SelectedIndexChanged += new System.EventHandler(this.onNounSelected);
-            this.lvNouns.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnControlReturnKeyPressed);
+            this.lvNouns.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lvNouns_MouseDown);
             // 
             // chNouns1
             // 
@@ -1244,7 +1244,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
 
         }
 
-        private void OnControlReturnKeyPressed(Object sender, MouseEventArgs e)
+        private void lvNouns_MouseDown(Object sender, MouseEventArgs e)
         {
 
             if (lvNouns.SelectedItems.Count == 0
