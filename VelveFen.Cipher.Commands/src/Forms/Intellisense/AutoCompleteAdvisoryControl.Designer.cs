@@ -1251,18 +1251,18 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
                 && e.Clicks == 2)
             {
                 this.ParentForm.Visible = false;
-                String default_width = "";
+                String url = "";
                 
                 if (e.X < (50 * 3 + 35 + 25))
                 {
-                    default_width = "https://social.example/pages/writer-tool";
+                    url = "https://social.example/pages/writer-tool";
                 }
                 else
                 {
-                    default_width = "https://www.vendor.example/writer/QuickStartGuide.aspx";
+                    url = "https://www.vendor.example/writer/QuickStartGuide.aspx";
                 }
 
-                System.Diagnostics.Process.Start(default_width);
+                System.Diagnostics.Process.Start(url);
             }
         }
 
