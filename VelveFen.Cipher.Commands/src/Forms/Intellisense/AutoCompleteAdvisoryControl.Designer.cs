@@ -1097,11 +1097,11 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
                             string strCompleteDefinition = @"\text{["
                                                            + selectorText + "]}";
 
-                            int i_rexect = strResult.IndexOf(@"\end{");
-                            if (i_rexect != -1)
+                            int i_end = strResult.IndexOf(@"\end{");
+                            if (i_end != -1)
                             {
-                                strResult = strResult.Substring(0, i_rexect) + strCompleteDefinition
-                                            + " " + strResult.Substring(i_rexect);
+                                strResult = strResult.Substring(0, i_end) + strCompleteDefinition
+                                            + " " + strResult.Substring(i_end);
                             }
                             else
                             {
