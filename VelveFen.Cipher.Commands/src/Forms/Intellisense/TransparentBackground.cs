@@ -18,7 +18,7 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense
         [DllImport("user32.dll")]
         static extern int SendMessage(IntPtr hWnd, uint Msg, int wParam, int lParam);
 
-        public static void ListViewSetGradient(System.Windows.Forms.ListView lv)
+        public static void ListViewSetDoubleBuffer(System.Windows.Forms.ListView lv)
         {
             // Reading lv.Handle creates the native control if it does not exist yet. The same flag
             // is passed as the mask and as the value: a list view takes its own double-buffer
