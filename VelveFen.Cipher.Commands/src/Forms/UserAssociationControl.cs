@@ -46,14 +46,14 @@ namespace VelveFen.Cipher.Commands.Forms {
         }
 
         /// <summary>
-        /// Entries pair names with user_ids. The loop count comes from orgs.ids, so names and
+        /// Entries pair names with user_ids. The loop count comes from users.ids, so names and
         /// user_ids must be at least as long as ids.
         /// </summary>
         protected override object[] populate() {
-            OrgUserList orgs = m_termService.get_org_users(ServiceProvider.ServiceProvider.SessionInfo.SessionID,orgid);
+            OrgUserList users = m_termService.get_org_users(ServiceProvider.ServiceProvider.SessionInfo.SessionID,orgid);
             ArrayList object_names = new ArrayList();
-            for(int i = 0; i < orgs.ids.Count; ++i) {
-                object_names.Add(new nameId(orgs.names[i].ToString(), Convert.ToInt32(orgs.user_ids[i])));
+            for(int i = 0; i < users.ids.Count; ++i) {
+                object_names.Add(new nameId(users.names[i].ToString(), Convert.ToInt32(users.user_ids[i])));
             }
             return (nameId[])object_names.ToArray(typeof(nameId));
         }
