@@ -36,23 +36,23 @@ namespace VelveFen.Cipher.Commands.Forms
 
 		protected override ListViewItem[] populate()
 		{
-			OrgUserList a;
+			OrgUserList users;
 			// Works only inside a DomainUserListForm; any other parent makes this cast throw.
 			int id = ((DomainUserListForm)ParentForm).DomainId;
-			a = m_webservice.get_org_domain_users(m_service_manager.ServiceProvider.SessionInfo.SessionID, id);
-			ArrayList b = new ArrayList();
-			for (int i = 0; i < a.ids.Count; i++)
+			users = m_webservice.get_org_domain_users(m_service_manager.ServiceProvider.SessionInfo.SessionID, id);
+			ArrayList rows = new ArrayList();
+			for (int i = 0; i < users.ids.Count; i++)
 			{
-				string[] sa = new string[] { (string)a.names[i], ((int)a.ids[i]).ToString(), ((string)a.states[i]) };
+				string[] sa = new string[] { (string)users.names[i], ((int)users.ids[i]).ToString(), ((string)users.states[i]) };
 				ListViewItem item = new ListViewItem(sa, -1);
 				// Any state other than "Y" is struck through, and such rows are kept only while
 				// inactive items are shown.
 				if (sa[2] != "Y")
 					item.SubItems[0].Font = new Font(base.Font, FontStyle.Strikeout);
 				if (show_inactive || sa[2] == "Y")
-					b.Add(item);
+					rows.Add(item);
 			}
-			return (ListViewItem[])b.ToArray(typeof(ListViewItem));
+			return (ListViewItem[])rows.ToArray(typeof(ListViewItem));
 		}
 
 		protected override void contextMenu1_Popup(object sender, System.EventArgs e)

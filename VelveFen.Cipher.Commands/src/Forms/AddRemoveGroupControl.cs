@@ -76,19 +76,19 @@ namespace VelveFen.Cipher.Commands.Forms
         {
             // Requires a GroupListForm parent; the cast throws otherwise.
             int l_orgId = ((GroupListForm)base.ParentForm).OrganizationId;
-            OrgGroupList a = m_webservice.get_org_groups(m_service_manager.ServiceProvider.SessionInfo.SessionID, l_orgId);
-			ArrayList b = new ArrayList();
-            for (int i = 0; i < a.ids.Count; i++)
+            OrgGroupList groups = m_webservice.get_org_groups(m_service_manager.ServiceProvider.SessionInfo.SessionID, l_orgId);
+			ArrayList rows = new ArrayList();
+            for (int i = 0; i < groups.ids.Count; i++)
 			{
-				string[] sa = new string[] { (string)a.names[i], ((int)a.ids[i]).ToString(), ((string)a.states[i]) };
+				string[] sa = new string[] { (string)groups.names[i], ((int)groups.ids[i]).ToString(), ((string)groups.states[i]) };
 				ListViewItem item = new ListViewItem(sa, -1);
 				// Rows not in state "Y" are struck through and hidden unless show_inactive is set.
 				if (sa[2] != "Y")
 					item.SubItems[0].Font = new Font(base.Font, FontStyle.Strikeout);
 				if (show_inactive || sa[2] == "Y")
-					b.Add(item);
+					rows.Add(item);
 			}
-			return (ListViewItem[])b.ToArray(typeof(ListViewItem));
+			return (ListViewItem[])rows.ToArray(typeof(ListViewItem));
         }
 
 		protected override void contextMenu1_Popup(object sender, System.EventArgs e)

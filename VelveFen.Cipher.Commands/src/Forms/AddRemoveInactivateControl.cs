@@ -355,10 +355,10 @@ namespace VelveFen.Cipher.Commands.Forms
 		/// </summary>
 		protected string[] get_collection()
 		{
-			ArrayList a = new ArrayList();
+			ArrayList texts = new ArrayList();
 			for (int i = 0; i < listViewItems.Items.Count; i++)
-				a.Add(listViewItems.Items[i].Text);
-			return (string[])a.ToArray(typeof(string));
+				texts.Add(listViewItems.Items[i].Text);
+			return (string[])texts.ToArray(typeof(string));
 		}
 
 		protected void populate_contents()

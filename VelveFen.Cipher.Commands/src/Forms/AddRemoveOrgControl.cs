@@ -176,28 +176,28 @@ namespace VelveFen.Cipher.Commands.Forms
 
 		protected override ListViewItem[] populate()
 		{
-			OrganizationList a = m_webservice.get_on_behalf_organizations(m_service_manager.ServiceProvider.SessionInfo.SessionID);
-			ArrayList b = new ArrayList();
-			for (int i = 0; i < a.ids.Count; i++)
+			OrganizationList orgs = m_webservice.get_on_behalf_organizations(m_service_manager.ServiceProvider.SessionInfo.SessionID);
+			ArrayList rows = new ArrayList();
+			for (int i = 0; i < orgs.ids.Count; i++)
 			{
 				// The order here must match the sub-item indexes that handle_modify_item and the
 				// id parsing read.
 				string[] sa = new string[]{
-												 (string)a.names[i], 
-												 ((int)a.ids[i]).ToString(), 
-												 ((string)a.states[i]),
-												 ((string)a.locations[i]),
-												 ((string)a.productprefixes[i]),
-												 ((string)a.contentprefixes[i]),
-												 ((string)a.mturls[i])
+												 (string)orgs.names[i], 
+												 ((int)orgs.ids[i]).ToString(), 
+												 ((string)orgs.states[i]),
+												 ((string)orgs.locations[i]),
+												 ((string)orgs.productprefixes[i]),
+												 ((string)orgs.contentprefixes[i]),
+												 ((string)orgs.mturls[i])
 											 };
 				ListViewItem item = new ListViewItem(sa, -1);
 				if (sa[2] != "Y")
 					item.SubItems[0].Font = new Font(base.Font, FontStyle.Strikeout);
 				if (show_inactive || sa[2] == "Y")
-					b.Add(item);
+					rows.Add(item);
 			}
-			return (ListViewItem[])b.ToArray(typeof(ListViewItem));
+			return (ListViewItem[])rows.ToArray(typeof(ListViewItem));
 		}
 
 		private void InitializeComponent()

@@ -99,7 +99,7 @@ namespace VelveFen.Cipher.Commands.Forms
 		}
 		protected override ListViewItem[] populate()
 		{
-			UserGroupList a;
+			UserGroupList members;
 
 			int l_orgId = ((OrgGroupUserListForm)base.ParentForm).OrgId;
 			int l_groupId = ((OrgGroupUserListForm)base.ParentForm).GroupId;
@@ -107,20 +107,20 @@ namespace VelveFen.Cipher.Commands.Forms
 			// service call on every refresh.
 			int l_orggroupId = m_webservice.get_org_group_id(m_service_manager.ServiceProvider.SessionInfo.SessionID, l_orgId, l_groupId);
 
-			a = m_webservice.get_org_group_users(m_service_manager.ServiceProvider.SessionInfo.SessionID, l_orggroupId);
-			ArrayList b = new ArrayList();
-			for (int i = 0; i < a.ids.Count; i++)
+			members = m_webservice.get_org_group_users(m_service_manager.ServiceProvider.SessionInfo.SessionID, l_orggroupId);
+			ArrayList rows = new ArrayList();
+			for (int i = 0; i < members.ids.Count; i++)
 			{
 				// Column 0 holds the user id text rather than a name. The state sits in column 2,
 				// where isActive reads it.
-				string[] sa = new string[] { ((int)a.ids[i]).ToString(), a.group_ids[i].ToString(), ((string)a.states[i]) };
+				string[] sa = new string[] { ((int)members.ids[i]).ToString(), members.group_ids[i].ToString(), ((string)members.states[i]) };
 				ListViewItem item = new ListViewItem(sa, -1);
 				if (sa[2] != "Y")
 					item.SubItems[0].Font = new Font(base.Font, FontStyle.Strikeout);
 				if (show_inactive || sa[2] == "Y")
-					b.Add(item);
+					rows.Add(item);
 			}
-			return (ListViewItem[])b.ToArray(typeof(ListViewItem));
+			return (ListViewItem[])rows.ToArray(typeof(ListViewItem));
 		}
 
 		protected override void contextMenu1_Popup(object sender, System.EventArgs e)

@@ -15,18 +15,18 @@ namespace VelveFen.Cipher.Commands.Forms
 		protected override ListViewItem[] populate()
 		{
 			int orgId = ((ProductUserListForm)ParentForm).OrgId;
-			OrgUserList a = m_webservice.get_org_users(m_service_manager.ServiceProvider.SessionInfo.SessionID, orgId);
-			ArrayList b = new ArrayList();
-			for (int i = 0; i < a.ids.Count; i++)
+			OrgUserList users = m_webservice.get_org_users(m_service_manager.ServiceProvider.SessionInfo.SessionID, orgId);
+			ArrayList rows = new ArrayList();
+			for (int i = 0; i < users.ids.Count; i++)
 			{
-				string[] sa = new string[] { (string)a.names[i], Convert.ToInt32(a.user_ids[i]).ToString(), (string)a.states[i] };
+				string[] sa = new string[] { (string)users.names[i], Convert.ToInt32(users.user_ids[i]).ToString(), (string)users.states[i] };
 				ListViewItem item = new ListViewItem(sa, -1);
 				if (sa[2] != "Y")
 					item.SubItems[0].Font = new Font(base.Font, FontStyle.Strikeout);
 				if (show_inactive || sa[2] == "Y")
-					b.Add(item);
+					rows.Add(item);
 			}
-			return (ListViewItem[])b.ToArray(typeof(ListViewItem));
+			return (ListViewItem[])rows.ToArray(typeof(ListViewItem));
 		}
 
 		protected override void contextMenu1_Popup(object sender, System.EventArgs e)
