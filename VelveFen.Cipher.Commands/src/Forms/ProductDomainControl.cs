@@ -51,7 +51,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             using (AssociationForm af = new AssociationForm(dac, "Domain Association")) {
                 if (af.ShowDialog() != DialogResult.OK)
                     return;
-                m_termService.assoc_prod_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, n.id, dac.selectedId);
+                m_termService.assoc_prod_domain(ServiceManager.ServiceProvider.SessionInfo.SessionID, n.id, dac.selectedId);
                 populate_contents();
             }
         }
@@ -65,7 +65,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             nameId n = (nameId)masterItem;
             int prodId = n.id;
             int domainId = Convert.ToInt32(item.SubItems[1].Text);
-            m_termService.set_active_state_org_product_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, orgId, prodId, domainId, true);
+            m_termService.set_active_state_org_product_domain(ServiceManager.ServiceProvider.SessionInfo.SessionID, orgId, prodId, domainId, true);
             populate_contents();
         }
 
@@ -74,7 +74,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             nameId n = (nameId) masterItem;
             int prodId = n.id;
             int domainId = Convert.ToInt32(item.SubItems[1].Text);
-            m_termService.set_active_state_org_product_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, orgId, prodId, domainId, false);
+            m_termService.set_active_state_org_product_domain(ServiceManager.ServiceProvider.SessionInfo.SessionID, orgId, prodId, domainId, false);
             populate_contents();
         }
 
@@ -87,12 +87,12 @@ namespace VelveFen.Cipher.Commands.Forms {
             using(EditDomainForm edf = new EditDomainForm()) {
                 edf.DomainName = item.SubItems[0].Text;
                 edf.DomainId = domainId;
-                edf.DomainLang = ServiceProvider.ServiceProvider.SessionInfo.SessionData.docLangID;
+                edf.DomainLang = ServiceManager.ServiceProvider.SessionInfo.SessionData.docLangID;
 
                 if(edf.ShowDialog() != DialogResult.OK)
                     return;
 
-                m_termService.update_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, domainId, edf.DomainName, "");
+                m_termService.update_domain(ServiceManager.ServiceProvider.SessionInfo.SessionID, domainId, edf.DomainName, "");
                 populate_contents();
             }
         }
@@ -109,7 +109,7 @@ namespace VelveFen.Cipher.Commands.Forms {
             using(ManageDomainKeyForm mdkf = new ManageDomainKeyForm(m_termService)) {
                 mdkf.DomainName = item.SubItems[0].Text;
                 mdkf.DomainId = Convert.ToInt32(item.SubItems[1].Text);
-                mdkf.SessionId = ServiceProvider.ServiceProvider.SessionInfo.SessionID;
+                mdkf.SessionId = ServiceManager.ServiceProvider.SessionInfo.SessionID;
                 if(mdkf.ShowDialog(this) != DialogResult.OK)
                     return;
             }
@@ -141,7 +141,7 @@ namespace VelveFen.Cipher.Commands.Forms {
 
             ArrayList items = new ArrayList();
             ArrayList added = new ArrayList();
-            DomainHierarchy hierarchy = m_termService.get_session_hierarchy(ServiceProvider.ServiceProvider.SessionInfo.SessionID);
+            DomainHierarchy hierarchy = m_termService.get_session_hierarchy(ServiceManager.ServiceProvider.SessionInfo.SessionID);
             // A null ids list is treated as empty, so the loop runs zero times.
             if(hierarchy.ids == null)
                 hierarchy.ids = new ArrayList();
@@ -183,12 +183,12 @@ namespace VelveFen.Cipher.Commands.Forms {
             if(masterItem != null) {
                 nameId n = (nameId) masterItem;
                 int prodId = n.id;
-                rights = m_termService.rights_to_product(ServiceProvider.ServiceProvider.SessionInfo.SessionID, prodId);
+                rights = m_termService.rights_to_product(ServiceManager.ServiceProvider.SessionInfo.SessionID, prodId);
             }
             
-            if(ServiceProvider.HasSession && aSelectedItem != null){
+            if(ServiceManager.HasSession && aSelectedItem != null){
                 int domain = Convert.ToInt32(aSelectedItem.SubItems[1].Text);
-                rights = m_termService.rights_to_domain(ServiceProvider.ServiceProvider.SessionInfo.SessionID, domain);
+                rights = m_termService.rights_to_domain(ServiceManager.ServiceProvider.SessionInfo.SessionID, domain);
             }
             // Only rights 1 and 2 enable Modify, and only with a selected row. Values 0, 3 and 4,
             // or any other value, leave every item disabled.
@@ -213,7 +213,7 @@ namespace VelveFen.Cipher.Commands.Forms {
         /// front, so ids 3, 5, 7 with current 5 give 5, 3, 7.
         /// </summary>
         protected override object[] populateMaster() {
-            ProductList pl = m_termService.get_products(ServiceProvider.ServiceProvider.SessionInfo.SessionID);
+            ProductList pl = m_termService.get_products(ServiceManager.ServiceProvider.SessionInfo.SessionID);
             ArrayList products = new ArrayList();
             int ci = ((ProductDomainForm)ParentForm).CurrentProdId;
             for (int i = 0; i < pl.ids.Count; ++i) {

@@ -33,12 +33,12 @@ namespace VelveFen.Cipher.Commands.Forms {
         /// entry by exact text. If the login is not listed, the index is -1.
         /// </summary>
         protected override void handle_new() {
-            using(AddUserForm euf = new AddUserForm(m_termService, ServiceProvider, orgid)) {
+            using(AddUserForm euf = new AddUserForm(m_termService, ServiceManager, orgid)) {
                 if(euf.ShowDialog(this) != DialogResult.OK)
                     return;
 
                 int[] grps = euf.Groups;
-                m_termService.invite_user(ServiceProvider.ServiceProvider.SessionInfo.SessionID, euf.Login, euf.Email, orgid, grps);
+                m_termService.invite_user(ServiceManager.ServiceProvider.SessionInfo.SessionID, euf.Login, euf.Email, orgid, grps);
                 populate_contents();
                 int ndx = allItemsControl.FindStringExact(euf.Login);
                 allItemsControl.SelectedIndex = ndx;
@@ -50,7 +50,7 @@ namespace VelveFen.Cipher.Commands.Forms {
         /// user_ids must be at least as long as ids.
         /// </summary>
         protected override object[] populate() {
-            OrgUserList users = m_termService.get_org_users(ServiceProvider.ServiceProvider.SessionInfo.SessionID,orgid);
+            OrgUserList users = m_termService.get_org_users(ServiceManager.ServiceProvider.SessionInfo.SessionID,orgid);
             ArrayList object_names = new ArrayList();
             for(int i = 0; i < users.ids.Count; ++i) {
                 object_names.Add(new nameId(users.names[i].ToString(), Convert.ToInt32(users.user_ids[i])));

@@ -12,7 +12,7 @@ namespace VelveFen.Cipher.Commands.Forms {
     /// </summary>
     public class AssociationControl : System.Windows.Forms.UserControl {
         protected VelveFenWebService m_termService;
-        protected IEltarioServiceManager ServiceProvider;
+        protected IEltarioServiceManager ServiceManager;
         protected int orgid;
         protected ListBox allItemsControl = new ListBox();
         private FlowLayoutPanel buttons = new FlowLayoutPanel();
@@ -22,9 +22,9 @@ namespace VelveFen.Cipher.Commands.Forms {
 
         public AssociationControl(int parent) {
             orgid = parent;
-            ServiceProvider = CoreClassFactory.CreateServiceManager();
-            if(ServiceProvider.HasSession)
-                m_termService = ServiceProvider.ServiceProvider.SessionInfo.WebService;
+            ServiceManager = CoreClassFactory.CreateServiceManager();
+            if(ServiceManager.HasSession)
+                m_termService = ServiceManager.ServiceProvider.SessionInfo.WebService;
 
             btnOK.Text = "OK";
             btnOK.Enabled = false;

@@ -20,7 +20,7 @@ namespace VelveFen.Cipher.Commands.Forms {
         }
 
         protected override object[] populate() {
-            DomainList domains = m_termService.get_org_domains(ServiceProvider.ServiceProvider.SessionInfo.SessionID);
+            DomainList domains = m_termService.get_org_domains(ServiceManager.ServiceProvider.SessionInfo.SessionID);
             ArrayList items = new ArrayList();
             for(int i = 0; i < domains.ids.Count; ++i)
                 items.Add(new nameId(domains.names[i].ToString(), Convert.ToInt32(domains.ids[i])));

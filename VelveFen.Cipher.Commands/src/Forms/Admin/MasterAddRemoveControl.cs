@@ -13,7 +13,7 @@ namespace VelveFen.Cipher.Commands.Forms {
     /// </summary>
     public class MasterAddRemoveControl : System.Windows.Forms.UserControl {
         protected VelveFenWebService m_termService;
-        protected IEltarioServiceManager ServiceProvider;
+        protected IEltarioServiceManager ServiceManager;
         protected object masterItem;
         private Label masterLabel = new Label();
         private ComboBox masterList = new ComboBox();
@@ -31,9 +31,9 @@ namespace VelveFen.Cipher.Commands.Forms {
         protected MenuItem keyMenuItem = new MenuItem("Key Manager");
 
         public MasterAddRemoveControl() {
-            ServiceProvider = CoreClassFactory.CreateServiceManager();
-            if(ServiceProvider.HasSession)
-                m_termService = ServiceProvider.ServiceProvider.SessionInfo.WebService;
+            ServiceManager = CoreClassFactory.CreateServiceManager();
+            if(ServiceManager.HasSession)
+                m_termService = ServiceManager.ServiceProvider.SessionInfo.WebService;
 
             masterLabel.Location = new Point(7, 0);
             masterLabel.Size = new Size(305, 16);
