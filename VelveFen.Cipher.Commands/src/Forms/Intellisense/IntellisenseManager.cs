@@ -157,8 +157,8 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 		/// <summary>
 		/// Keys typed while this window is in front are not followed.
 		/// </summary>
-		public void SetOwnWindow(IntPtr i) {
-			ownWindow = i;
+		public void SetOwnWindow(IntPtr hwnd) {
+			ownWindow = hwnd;
 		}
 
 		/// <summary>

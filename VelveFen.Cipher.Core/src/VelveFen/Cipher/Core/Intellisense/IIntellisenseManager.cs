@@ -52,7 +52,7 @@ namespace VelveFen.Cipher.Core.Intellisense
         /// <summary>
         /// Takes a raw window handle, so the caller must keep it valid while it is in use.
         /// </summary>
-        void SetOwnWindow(IntPtr i) ;
+        void SetOwnWindow(IntPtr hwnd) ;
         void SetPhraseFilterText(String value);
         void updateDB();
         void commitDB();
