@@ -293,11 +293,11 @@ namespace VelveFen.Cipher.Commands.Forms.Intellisense {
 			if (e.Key >= Keys.A && e.Key <= Keys.Z)
 				return e.Shift ? (char)e.Key : Char.ToLower((char)e.Key);
 			if (e.Key >= Keys.D0 && e.Key <= Keys.D9)
-				return (e.Shift ? ")!@#$%^&*(" : "0123456789")[(int)(e.Key - Keys.D0)];
+				return (e.Shift ? ")!@#$%^&*(" : "0123456789")[e.Key - Keys.D0];
 			if (e.Key >= Keys.OemSemicolon && e.Key <= Keys.Oemtilde)
-				return (e.Shift ? ":+<_>?~" : ";=,-./`")[(int)(e.Key - Keys.OemSemicolon)];
+				return (e.Shift ? ":+<_>?~" : ";=,-./`")[e.Key - Keys.OemSemicolon];
 			if (e.Key >= Keys.OemOpenBrackets && e.Key <= Keys.OemQuotes)
-				return (e.Shift ? "{|}\"" : "[\\]'")[(int)(e.Key - Keys.OemOpenBrackets)];
+				return (e.Shift ? "{|}\"" : "[\\]'")[e.Key - Keys.OemOpenBrackets];
 			switch (e.Key) {
 				case Keys.Space: return ' ';
 				case Keys.Enter: return '\n';
