@@ -82,9 +82,6 @@ namespace VelveFen.Cipher.Commands.Forms {
             }
         }
 
-        /// <summary>
-        /// The product id is kept in the field prodid.
-        /// </summary>
         public int ProductId {
             get {
                 return prodid;
